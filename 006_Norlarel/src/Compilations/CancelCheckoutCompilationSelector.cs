@@ -1,0 +1,33 @@
+namespace Norlarel.Compilations
+{
+    using System.Diagnostics.CodeAnalysis;
+
+
+
+    /// <summary>
+    /// Selecting a node also selects its children. Deselecting a node also deselects its parents,
+    /// so a parent is never left selected without one of its children.
+    /// </summary>
+    public abstract class CancelCheckoutCompilationSelector<TKeyType, TNodeType> : CompilationSelector<TKeyType, TNodeType>
+    {
+        [SuppressMessage( "Microsoft.Design",
+                          "CA1006:DoNotNestGenericTypesInMemberSignatures",
+                          Justification = "Nesting is needed, since not only the node content is needed, but also the hierarcy around it." )]
+        protected CancelCheckoutCompilationSelector( INodeCompilation<TKeyType, TNodeType> compilation,
+                                                     INodeSelector<TNodeType> selector )
+            : base( compilation, selector, true )
+        { }
+
+
+        protected override void InnerSelectNode( ITreeNode<TNodeType> node, int circuitBreaker )
+        {
+            this.StartToggleNodeSelection( node, TraversalDirection.TraverseChildren, true, circuitBreaker );
+        }
+
+
+        public override void DeselectNode( ITreeNode<TNodeType> node, int circuitBreaker )
+        {
+            this.StartToggleNodeSelection( node, TraversalDirection.TraverseParents, false, circuitBreaker );
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Norlarel.Integrations.Common
+{
+    /// <summary>
+    /// Whether files are retained for checkout.
+    /// </summary>
+    public enum RetainSetting
+    {
+        Disabled,
+        RetainFilesForCheckout
+    }
+}

@@ -1,0 +1,12 @@
+namespace Norlarel.Integrations.Common
+{
+    /// <summary>
+    /// Which documents must be saved before an operation.
+    /// </summary>
+    public enum SaveSettings
+    {
+        NotRequired,
+        RequireSaveAllDocuments,
+        RequireSaveCompilationDocuments,
+    }
+}
