@@ -66,7 +66,7 @@ namespace DwgPlugin.Net
 			CommandType result = CommandType.Invalid;
 
 			// Enum.TryParse also accepts numeric text, so "2" parses as UpdateFileReferences.
-			if (Enum.TryParse<CommandType>(arguments[0], true, out result))
+			if (Enum.TryParse<CommandType>(arguments[0], true, out result) && Enum.IsDefined(typeof(CommandType), result))
 			{
 				return result;
 			}

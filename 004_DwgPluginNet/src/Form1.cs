@@ -35,12 +35,13 @@ namespace DwgPlugin.Net
             genDoc.DisposeApplication(app);
             app = null;
 
+			Text = caption;
 			References.Nodes.Clear();
 			List<TreeNode> allAddedNodes = new List<TreeNode>();
 
             for (int i = 0; i < references.Count; i++)
 			{
-                Norlarel.DwgPlugin.Interface.INorlarelReference reference = references[i];
+                Norlarel.DwgPlugin.Interface.INorlarelReference reference = references.Get_Item(i);
 
                 TreeNode treeNode;
 				// RowNumber 0 marks a top-level reference and is added at the root.

@@ -36,7 +36,7 @@ namespace DwgPlugin.Net
 
 		    for (int i = 0; i < references.Count; i++)
 		    {
-                Norlarel.DwgPlugin.Interface.INorlarelReference reference = references[i];
+                Norlarel.DwgPlugin.Interface.INorlarelReference reference = references.Get_Item(i);
                 relations.Add(new XRefColumns { Name = reference.Name, ParentRowNumber = reference.ParentRowNumber, Path = reference.Path });
             }
 

@@ -15,14 +15,16 @@ namespace Norlarel.DwgPlugin
         {
             // Creates the host by CLSID, so the COM server has to be registered on the machine.
             Type comType = Type.GetTypeFromCLSID(new Guid("{D4E15909-C533-45B5-92A9-8E810C45E5EF}")); // OdaHostApp.
+            if (Type.GetType("Mono.Runtime") != null) comType = Type.GetType("TeighaXHost.OdaHostAppStandIn", true); // No COM under Mono.
             return (IOdaHostApp)Activator.CreateInstance(comType);
         }
 
         public void DisposeApplication(IOdaHostApp application)
         {
-            // Releases every runtime wrapper reference at once; the application must not be used
-            // after this call.
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(application);
+            // Releases every runtime wrapper reference of a COM host at once; the application must
+            // not be used after this call.
+            if (System.Runtime.InteropServices.Marshal.IsComObject(application))
+                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(application);
         }
 
         public INorlarelReferences GetReferences(IOdaHostApp application, string filePath)

@@ -147,7 +147,7 @@ namespace Norlarel.DwgPlugin
             // and "c.dwg" give "a\c.dwg".
             if (Path.GetDirectoryName(path) == "")
             {
-                path = $"{Path.GetDirectoryName(parent.Path)}\\" + path;
+                path = $"{Path.GetDirectoryName(parent.Path)}{Path.DirectorySeparatorChar}" + path;
             }
 
             var modName = Path.GetFileNameWithoutExtension(path);
@@ -169,10 +169,12 @@ namespace Norlarel.DwgPlugin
             }
 
             // A file already found anywhere in the tree is copied from there instead of reopened.
-            // This also stops cycles, because an ancestor is found before recursing again.
+            // An ancestor is added as a leaf only, which stops cycles.
             var existing = FindExisting(parent.Root, modName);
             if (existing != null)
             {
+                for (var ancestor = parent; ancestor != null; ancestor = ancestor.Parent)
+                    if (ancestor == existing) { parent.AddChild(existing.BasePath, existing.Path, existing.ModName); return; }
                 CopyExisting(parent, existing);
             }
             else

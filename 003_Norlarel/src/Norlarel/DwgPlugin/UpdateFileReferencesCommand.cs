@@ -50,7 +50,7 @@ namespace Norlarel.DwgPlugin
                     {
                         // Always writes a path relative to the parent drawing, which assumes the
                         // renamed file sits in the same folder.
-                        block.Path = $".\\{System.IO.Path.GetFileName(newFilename)}";
+                        block.Path = $".{Path.DirectorySeparatorChar}{System.IO.Path.GetFileName(newFilename)}";
                         block.Name = RemoveInvalidCharacters(System.IO.Path.GetFileNameWithoutExtension(newFilename));
                         Logger.Log($"UpdateFileReferencesCommand.Execute(sourceFile: {sourceFile}, oldFilename: {oldFilename}, newFilename: {newFilename}) - New XRef.Path: {block.Path}, XRef.Name: {block.Name}{Environment.NewLine}");
                         changed = true;
