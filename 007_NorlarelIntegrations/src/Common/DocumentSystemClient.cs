@@ -2369,6 +2369,16 @@ namespace Norlarel.Integrations.Common
 
         private SelectedCommandResult Open(ICommandParameters commandParameters)
         {
+            AssertUserIsAuthenticated();
+            string[] fileNames;
+            if (SelectFilesToOpen(ApplicationApi.OwnerWindow, GetCommandName(Command.Open), null, false, out fileNames, true, true, true) != CustomOpenMode.CustomOpen)
+            {
+                return SelectedCommandResult.Cancelled;
+            }
+            foreach (var fileName in fileNames)
+            {
+                ApplicationApi.OpenDocument(fileName);
+            }
             return SelectedCommandResult.Success;
         }
 
