@@ -58,6 +58,8 @@ namespace norlarel.Conversions.DwfConverter
             }
 
             //STEP 5 : Orient the drawing as needed 
+            viewer.RotateY(rotationY);
+            viewer.RotateZ(rotationZ);
             viewer.RotateX(rotationX);
 
             //STEP 6 : Pan the drawing as needed 

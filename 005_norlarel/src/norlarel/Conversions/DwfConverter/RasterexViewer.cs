@@ -49,17 +49,14 @@ namespace norlarel.Conversions.DwfConverter
         public RasterexViewer()
         {
             DocumentInformation = new DocumentInformation();
-            documentEngine = (RXDOCCOMLib.RxEngine) System.Activator.CreateInstance(
-                System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new System.Guid("5A075EAD-487E-4FD0-A0B0-5CA4DF57F995")));
+            documentEngine = new RXDOCCOMLib.RxEngine();
             // The engine needs its license before Start; GetLicense throws if the embedded
             // resource is not found.
             documentEngine.LicenseCode = GetLicense();
             documentEngine.Start(RXDOCCOMLib.RX_REGISTRY_KEY.RX_REGKEY_LOCAL_MACHINE, @"SOFTWARE\Rasterex\RxFilters");
-            display = (RXVIEWCOMLib.RxDisplay) System.Activator.CreateInstance(
-                System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new System.Guid("5709D7EC-76FA-4F5B-A796-E60A0BBD83E2")));
+            display = new RXVIEWCOMLib.RxDisplay();
 
-            display3D = (RXVIEW3DCOMLib.RxDisplay3D) System.Activator.CreateInstance(
-                System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new System.Guid("48E7E27F-5A55-48BD-AA14-5F2DA106AC73")));
+            display3D = new RXVIEW3DCOMLib.RxDisplay3D();
 
             display3D.BackgroundColor = Color.White.ToArgb();
         }
@@ -227,8 +224,7 @@ namespace norlarel.Conversions.DwfConverter
             activeFileName = filename;
 
 
-            document =
-                (RXDOCCOMLib.RxDoc) System.Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new System.Guid("E071FB22-9859-4D78-B888-F817F0C5D0EE")));
+            document = new RXDOCCOMLib.RxDoc();
             document.Open(filename);
 
             // Scale is reset to 1 so that nothing from the previous file carries over before

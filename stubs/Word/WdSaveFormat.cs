@@ -1,0 +1,11 @@
+// Word interop declaration: the save format the converter asks Document.SaveAs2 for.
+using System.Runtime.InteropServices;
+
+namespace Microsoft.Office.Interop.Word
+{
+	[TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdSaveFormat")]
+	public enum WdSaveFormat
+	{
+		wdFormatPDF = 17
+	}
+}
