@@ -702,7 +702,7 @@ namespace Norlarel.Client
         /// Logs out only once; the system reference is cleared before Logout, so a second call does
         /// nothing.
         /// </summary>
-        protected virtual void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             advSystem system = NorlarelSystem;
             if (system == null)

@@ -174,7 +174,11 @@ namespace Norlarel.Client.Interop
 		/// do not rely on its current behaviour below
 		/// => currently (as of Norlarel 3.2) it behaves exactly like RespectInteractiveObjectTypeFlag but this could change.
 		/// </summary>
-		ApiUser = 0x40
+		ApiUser = 0x40,
+		/// <summary>
+		/// added by the client to every log-on: the session belongs to an application integration
+		/// </summary>
+		Integration = 0x80
 
 	}
 
