@@ -16,7 +16,7 @@ namespace Norlarel.Client
         {
             DocumentIdentifer = documentIdentifer;
             Name = name;
-            Status = status;
+            ServerStatus = status;
             Properties = properties;
             CurrentVersionName = currentVersionName;
             LatestVersionName = latestVersionName;
@@ -35,7 +35,7 @@ namespace Norlarel.Client
 
         public string DocumentIdentifer { get; private set; }
         public string Name { get; private set; }
-        public ServerStatus Status { get; private set; }
+        public ServerStatus ServerStatus { get; private set; }
         public IDocumentProperties Properties { get; private set; }
         public string CurrentVersionName { get; private set; }
         public string LatestVersionName { get; private set; }

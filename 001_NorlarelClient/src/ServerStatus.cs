@@ -12,6 +12,10 @@ namespace Norlarel.Client
         Unregistered,
         CheckedOut,
         CopiedOut,
-        NoLocalCopy
+        NoLocalCopy,
+        /// <summary>
+        /// The file has been removed from the vault.
+        /// </summary>
+        Deleted
     }
 }

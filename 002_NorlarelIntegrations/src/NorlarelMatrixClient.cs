@@ -57,7 +57,7 @@ namespace Norlarel.Integrations {
 			for (Int32 j = 0; j < col; j++) {
 				// The property matrix cell is left null unless properties are requested, so
 				// metadata is only sent for the rows that ask for it.
-				if (includeProperties || j != (Int32)Column.PropertyMatrix) {
+				if (includeProperties || j != (Int32)Column.PropertiesMatrix) {
 					array[rowIndex, j] = item.GetColumnValue(j);
 				}
 			}
@@ -84,7 +84,7 @@ namespace Norlarel.Integrations {
 				// Rows of the outgoing array and SavedPropertyMatrices are matched by index, so
 				// this assumes the rows are still in the same order as when the previous reply was
 				// parsed. Throws if no reply has been parsed yet on this instance.
-				asObject[row, (Int32)Column.PropertyMatrix] = this.SavedPropertyMatrices[row];
+				asObject[row, (Int32)Column.PropertiesMatrix] = this.SavedPropertyMatrices[row];
 			}
 		}
 
@@ -113,7 +113,7 @@ namespace Norlarel.Integrations {
 			String errorMessage = String.Empty;
 			DateTime callStart = DateTime.Now;
 
-			CommandResult result = (CommandResult)this._norlarelMatrixClient.SendMatrixToServerAndGetResultBack(ref paramAsObject, ref errorMessage);
+			CommandResult result = (CommandResult)this._norlarelMatrixClient.SendMatrixToServerAndGetResultBack(ref paramAsObject, out errorMessage);
 			TimeSpan callDuration = DateTime.Now - callStart;
 
 			switch (result) {
@@ -162,7 +162,7 @@ namespace Norlarel.Integrations {
 				// sent items causes a failure on the next line.
 				NorlarelItem toUpdate = items.FindById(newItem.Id);
 				newItem.DocumentInformation = toUpdate.DocumentInformation;
-				Object[,] properties = (Object[,])asObject[row, (Int32)Column.PropertyMatrix];
+				Object[,] properties = (Object[,])asObject[row, (Int32)Column.PropertiesMatrix];
 				this.SavedPropertyMatrices.Add(properties);
 				// Properties are reset on every row and filled only when the server reports an
 				// updated matrix or the row was a register command, and never for
@@ -171,7 +171,7 @@ namespace Norlarel.Integrations {
 				if (toUpdate.IncludePropertiesForThisItem) {
 					/*
 					 * PropertyMatrix could be null. if the user click checkin without click register. Before
-					 * Register button is hit, Column.PropertyMatrix is the old one, so no reset on cominginto this
+					 * Register button is hit, Column.PropertiesMatrix is the old one, so no reset on cominginto this
 					 * code block.
 					 */
 					if (newItem.IsResultBitSet(Result.PropertyMatrixUpdated) || newItem.IsCommandBitSet(RowCommand.Register)) {

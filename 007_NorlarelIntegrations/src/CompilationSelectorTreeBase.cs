@@ -86,7 +86,7 @@ namespace Norlarel.Integrations
                     case ServerStatus.CopiedOut:
                         statusImage = Resources.CopiedOut;
                         break;
-                    case ServerStatus.New:
+                    case ServerStatus.Unregistered:
                         statusImage = Resources.New;
                         break;
                     default:

@@ -11,7 +11,6 @@ using Norlarel.Client;
 using Norlarel.Common;
 using Norlarel.Compilations;
 using Norlarel.Contracts;
-using Norlarel.Drawing;
 
 using Norlarel.Integrations.Compilations;
 
@@ -194,7 +193,7 @@ namespace Norlarel.Integrations
                 var treeNode = new TreeNode(node.Content.DisplayName);
 
                 // Icon precedence: library component, then custom icon, then server status. A
-                // missing SessionData counts as NotRegistered.
+                // missing SessionData counts as NotDetermined.
                 if (node.Content.IsLibraryComponent)
                 {
                     treeNode.ImageKey = GetSpecialImageListImageKey(images_, SpecialImage.DesingComponent);
@@ -207,7 +206,7 @@ namespace Norlarel.Integrations
                 else
                 {
                     var serverStatus = node.Content.SessionData == null
-                        ? ServerStatus.NotRegistered
+                        ? ServerStatus.NotDetermined
                         : node.Content.SessionData.ServerStatus;
 
                     treeNode.ImageKey = GetImageListImageKey(node.Content.FileName, serverStatus);

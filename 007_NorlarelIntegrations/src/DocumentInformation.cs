@@ -6,7 +6,6 @@ using System.Linq;
 using Norlarel.Client;
 using Norlarel.Compilations;
 using Norlarel.Contracts;
-using Norlarel.Drawing;
 using Norlarel.IO;
 
 namespace Norlarel.Integrations

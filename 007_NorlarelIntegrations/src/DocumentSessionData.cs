@@ -6,8 +6,8 @@ namespace Norlarel.Integrations
 	{
 		public DocumentSessionData()
 		{
-			// Defaults: NotRegistered, no operation, and Register as the register option.
-			ServerStatus = ServerStatus.NotRegistered;
+			// Defaults: NotDetermined, no operation, and Register as the register option.
+			ServerStatus = ServerStatus.NotDetermined;
 
 			// Writes the field directly, so construction raises no change event.
 			_operation = Operation.None;

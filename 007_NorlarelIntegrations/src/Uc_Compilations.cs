@@ -275,7 +275,7 @@ namespace Norlarel.Integrations
                 }
                 else
                 {
-                    var serverStatus = modelNode.Content.SessionData != null ? modelNode.Content.SessionData.ServerStatus : ServerStatus.NotFound;
+                    var serverStatus = modelNode.Content.SessionData != null ? modelNode.Content.SessionData.ServerStatus : ServerStatus.NotDetermined;
                     uiNode.ImageKey = this.GetImageListImageKey(modelNode.Content.FileName, serverStatus);
                 }
                 uiNode.SelectedImageKey = uiNode.ImageKey;
@@ -366,8 +366,6 @@ namespace Norlarel.Integrations
             this.ResumeLayout(false);
         }
     }
-
-    public delegate void DocumentTreeEventHandler(object sender, DocumentTreeEventArgs e);
 
     public class DocumentTreeEventArgs : EventArgs
     {

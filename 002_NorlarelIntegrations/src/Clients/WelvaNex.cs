@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using Norlarel.Client;
-using Norlarel.Client.Advantun_Interop;
 using Norlarel.Common;
 using Norlarel.Common.Resources;
 using Norlarel.Compilations;
@@ -341,7 +340,7 @@ namespace Norlarel.Integrations.Clients
 			{
 				// Only library components still unregistered are looked up. A match by unique name
 				// is wired to the existing server object instead of registering a new one.
-				if (node.Content.IsLibraryComponent && node.Content.SessionData.ServerStatus == ServerStatus.UnregisteredOnServer)
+				if (node.Content.IsLibraryComponent && node.Content.SessionData.ServerStatus == ServerStatus.Unregistered)
 				{
 					NorlarelObjectInfo objectId = NorlarelClient.FindObjectIdByUniqueName(node.Content.UniqueName);
 					if (objectId != null)
@@ -433,14 +432,14 @@ namespace Norlarel.Integrations.Clients
 			filename = null;
 			// Parsing fills the last session data that is read on the next line; First throws if
 			// the parse left no documents.
-			ParseDocumentsAndGetInformation(ParsingScope.DocumentsAndAttachmentsByFileExtensions, false, false);
+			ParseDocumentsAndGetInformation(ParsingScope.ActiveDocumentWithoutRecursion, false, false);
 			ITreeNode<IDocumentInformation> node = GetLastSessionData().Documents.AllNodes.First();
 			ServerStatus status = node.Content.SessionData.ServerStatus;
 			if (!node.Content.SessionData.FileFromServer.IsLatestVersion)
 			{
 				return CopyoutAssociatedDrawingResult.NotLatestVersion;
 			}
-			if(status == ServerStatus.CheckedOutToCurrentUser || status == ServerStatus.CopiedToCurrentLocation)
+			if(status == ServerStatus.CheckedOut || status == ServerStatus.CopiedOut)
 			{
 				// Throws FormatException when the server identifier is not an integer.
 				int partId = int.Parse(node.Content.SessionData.FileFromServer.DocumentIdentifer);
@@ -486,8 +485,8 @@ namespace Norlarel.Integrations.Clients
 		/// <remarks>sessionData.Documents contains the updated properties when the method is called.</remarks>
 		/// </summary>
 		/// <param name="sessionData">The current session data.</param>
-		/// <returns><see cref="UpdatePropertiesResult.OK"/> if connection and updates were successful
-		/// or <see cref="UpdatePropertiesResult.DoNotRetry"/> if the client has to communicate with norlarel. I.e
+		/// <returns><see cref="UpdatePropertiesResult.PropertiesUpdated"/> if connection and updates were successful
+		/// or <see cref="UpdatePropertiesResult.FileNotRegistered"/> if the client has to communicate with norlarel. I.e
 		/// when the file has to be registered or checked out.</returns>
 		protected override UpdatePropertiesResult UpdateDocumentProperties(SessionData sessionData, bool updateServerProperties)
 		{
@@ -495,7 +494,7 @@ namespace Norlarel.Integrations.Clients
 			NorlarelMatrix resultingMatrix;
 			if (NorlarelMatrixClient.SendToNorlarelAndGetResultsBack(matrix, out resultingMatrix) != DialogResult.OK)
 			{
-				return UpdatePropertiesResult.Cancelled;
+				return UpdatePropertiesResult.UserCancelled;
 			}
 
 			matrix = resultingMatrix;
@@ -504,10 +503,10 @@ namespace Norlarel.Integrations.Clients
 			NorlarelItem item = matrix[0];
 
 			// An unregistered document that the server cannot find can't have its properties
-			// updated. DoNotRetry stops the caller from trying again.
+			// updated. FileNotRegistered stops the caller from trying again.
 			if (!item.ResultIsOk && item.IsResultBitSet(Result.FileNotFound) && item.FileStatus == FileStatus.Unregistered)
 			{
-				return UpdatePropertiesResult.DoNotRetry;
+				return UpdatePropertiesResult.FileNotRegistered;
 			}
 			if (!item.ResultIsOk)
 			{
@@ -515,7 +514,7 @@ namespace Norlarel.Integrations.Clients
 			}
 
 			// A copied-out document is only viewed, and local properties are not written to the
-			// server. After the second call it is not checked out, so the result is Retry.
+			// server. After the second call it is not checked out, so the result is PropertiesNotUpdated.
 			if (item.IsCopiedOut)
 			{
 				item.Command = RowCommand.ViewInfo;
@@ -529,7 +528,7 @@ namespace Norlarel.Integrations.Clients
 				item.Command = updateServerProperties ? RowCommand.UpdateOptions : RowCommand.SetProperty; // UpdateOptions will cause checkin relace FilesInvaulted...
 				propertiesUpdated = true;
 			}
-			if ((UserInteractionLevel & UserInteractionLevel.DisableInteractiveGui) != 0)
+			if ((UserInteractionLevel & UserInteractionLevel.TryToHideUnderlyingApiDialogs) != 0)
 			{
 				item.Command |= RowCommand.NoUserInteractionIfPossible;
 			}
@@ -537,7 +536,7 @@ namespace Norlarel.Integrations.Clients
 			item.Result = Result.OK;
 			if (NorlarelMatrixClient.SendToNorlarelAndGetResultsBack(matrix, out resultingMatrix, propertiesUpdated) != DialogResult.OK)
 			{
-				return UpdatePropertiesResult.Cancelled;
+				return UpdatePropertiesResult.UserCancelled;
 			}
 			matrix = resultingMatrix;
 			item = matrix[0];
@@ -547,14 +546,14 @@ namespace Norlarel.Integrations.Clients
 				throw new NorlarelWarningException();
 			}
 
-			// A document that is not checked out after the update returns Retry, not OK, so the
+			// A document that is not checked out after the update returns PropertiesNotUpdated, not PropertiesUpdated, so the
 			// caller can act on the state change.
 			if (!item.IsCheckedOut)
 			{
-				return UpdatePropertiesResult.Retry;
+				return UpdatePropertiesResult.PropertiesNotUpdated;
 			}
 
-			return UpdatePropertiesResult.OK;
+			return UpdatePropertiesResult.PropertiesUpdated;
 		}
 
 		/// <summary>
@@ -568,12 +567,12 @@ namespace Norlarel.Integrations.Clients
 			var matrix = (NorlarelMatrix)sessionData.Custom;
 			// When any row with an operation is not yet in the vault, checked-out rows also get
 			// register flags, so new and existing objects are registered together in one request.
-			bool creatingNewObjects = matrix.Any(item => item.DocumentInformation.SessionData.Operation != Operation.NoOperation && !item.ExistsInNorlarel);
+			bool creatingNewObjects = matrix.Any(item => item.DocumentInformation.SessionData.Operation != Operation.None && !item.ExistsInNorlarel);
 
 			foreach (var item in matrix)
 			{
 				item.Result = Result.OK; // Needed by SendToNorlarelAndGetResultsBack.
-				if (item.DocumentInformation.SessionData.Operation == Operation.NoOperation)
+				if (item.DocumentInformation.SessionData.Operation == Operation.None)
 				{
 					item.Command = RowCommand.Empty;
 				}
@@ -594,7 +593,7 @@ namespace Norlarel.Integrations.Clients
 						{
 							item.Command |= RowCommand.IgnoreExistingCheck;
 						}
-						if ((UserInteractionLevel & UserInteractionLevel.DisableInteractiveGui) != 0)
+						if ((UserInteractionLevel & UserInteractionLevel.TryToHideUnderlyingApiDialogs) != 0)
 						{
 							item.Command |= RowCommand.NoUserInteractionIfPossible;
 						}
@@ -610,13 +609,13 @@ namespace Norlarel.Integrations.Clients
 					// the flags below are added.
 					switch (item.DocumentInformation.SessionData.RegisterOption)
 					{
-						case RegisterOption.MustRegister:
+						case RegisterOption.Register:
 							item.Command = RowCommand.Register;
 							break;
-						case RegisterOption.ConditionalRegister:
+						case RegisterOption.RegisterOptionalChecked:
 							item.Command = RowCommand.Register | RowCommand.RegisterOptional;
 							break;
-						case RegisterOption.RegisteredAlreadyOrDontCare:
+						case RegisterOption.RegisterOptionalUnchecked:
 							item.Command = RowCommand.RegisterOptional;
 							break;
 					}
@@ -625,7 +624,7 @@ namespace Norlarel.Integrations.Clients
 					{
 						item.Command |= RowCommand.IgnoreExistingCheck;
 					}
-					if ((UserInteractionLevel & UserInteractionLevel.DisableInteractiveGui) != 0)
+					if ((UserInteractionLevel & UserInteractionLevel.TryToHideUnderlyingApiDialogs) != 0)
 					{
 						item.Command |= RowCommand.NoUserInteractionIfPossible;
 					}
@@ -655,13 +654,13 @@ namespace Norlarel.Integrations.Clients
 				// Unregistered rows that were optional and that the server chose not to register
 				// drop out of the commit stage.
 				if (!item.ExistsInNorlarel &&
-					item.DocumentInformation.SessionData.RegisterOption != RegisterOption.MustRegister &&
+					item.DocumentInformation.SessionData.RegisterOption != RegisterOption.Register &&
 					!item.IsCommandBitSet(RowCommand.Register))
 				{
 					item.Command = RowCommand.IgnoreRow;
 					continue;
 				}
-				if(item.DocumentInformation.SessionData.Operation != Operation.NoOperation)
+				if(item.DocumentInformation.SessionData.Operation != Operation.None)
 				{
 					// The result check is skipped only for rows the user mapped onto an existing
 					// object. In that case a non-OK result is expected.
@@ -725,7 +724,7 @@ namespace Norlarel.Integrations.Clients
 					}
 
 					// Set sub-directory to enable querying certain kind of children with relation rules.
-					if (item.DocumentInformation.DocumentType == TemplateDocumentType.Iteration)
+					if (item.DocumentInformation.DocumentType == TemplateDocumentType.CustomTemplateInstance)
 					{
 						item.Command |= RowCommand.KeepSubPath;
 					}
@@ -748,12 +747,12 @@ namespace Norlarel.Integrations.Clients
 			}
 			// CheckinFolder takes priority when set; otherwise the checkout folder is used.
 			string folder = CheckinFolder ?? NorlarelClient.CheckoutFolder;
-			if(item.DocumentInformation.DocumentType == TemplateDocumentType.Iteration)
+			if(item.DocumentInformation.DocumentType == TemplateDocumentType.CustomTemplateInstance)
 			{
 				// An iteration goes in a subfolder named after its assembly and is prefixed with
 				// the assembly's name. First throws when there is no assembly row whose ParentId
 				// is this item's Id.
-				NorlarelItem parent = matrix.Items.First(i => { return i.ParentId == item.Id && i.DocumentInformation.DocumentType == TemplateDocumentType.Assembly; });
+				NorlarelItem parent = matrix.Items.First(i => { return i.ParentId == item.Id && i.DocumentInformation.DocumentType == TemplateDocumentType.CustomTemplateDefinition; });
 				folder = Path.Combine(folder, parent.NewName ?? parent.Name);
 				if (item.NewName.Contains(parent.Name))
 				{
@@ -828,7 +827,7 @@ namespace Norlarel.Integrations.Clients
 			resultingMatrix.ForEach(item =>
 			{
 				Operation operation = item.DocumentInformation.SessionData.Operation;
-				if (operation == Operation.CheckInNewVersion || operation == Operation.CheckInOverCopyOut)
+				if (operation == Operation.Checkin || operation == Operation.CheckinKeepCheckedOut)
 				{
 					if (item.ResultIsOk)
 					{
@@ -884,16 +883,16 @@ namespace Norlarel.Integrations.Clients
 						{
 							if (FileAccessTest.FileIsReadOnly(item.DocumentInformation.FileNameOrUpdatedFileName))
 							{
-								item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CopiedToCurrentLocation;
+								item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CopiedOut;
 							}
 							else
 							{
-								item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CheckedOutToCurrentUser;
+								item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CheckedOut;
 							}
 						}
 						else
 						{
-							item.DocumentInformation.SessionData.ServerStatus = ServerStatus.RegisteredOnServer;
+							item.DocumentInformation.SessionData.ServerStatus = ServerStatus.NoLocalCopy;
 						}
 					}
 				}
@@ -913,24 +912,24 @@ namespace Norlarel.Integrations.Clients
 			switch (item.FileStatus)
 			{
 				case FileStatus.CheckedOut:
-					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CheckedOutToCurrentUser;
+					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CheckedOut;
 					break;
 				case FileStatus.FileReplacedInVault:
-					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CopiedToCurrentLocation;
+					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CopiedOut;
 					break;
 				case FileStatus.Copy:
-					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CopiedToCurrentLocation;
+					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CopiedOut;
 					break;
 				case FileStatus.InVault:
-					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.RegisteredOnServer;
+					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.NoLocalCopy;
 					break;
 				case FileStatus.Unregistered:
-					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.UnregisteredOnServer;
+					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.Unregistered;
 					break;
 				default:
 					throw new UnexpectedDataFromServerException(String.Format("Unexpected file status ({0}) for file '{1}'.", item.FileStatus, item.Path));
 			}
-			if (item.DocumentInformation.SessionData.ServerStatus != ServerStatus.UnregisteredOnServer)
+			if (item.DocumentInformation.SessionData.ServerStatus != ServerStatus.Unregistered)
 			{
 				FileFromServer versionFileFromServer = new FileFromServer(item.VersionId, item.Name,
 					item.DocumentInformation.SessionData.ServerStatus,
@@ -976,7 +975,7 @@ namespace Norlarel.Integrations.Clients
 			// versionIds.
 			foreach(int versionId in versionIds)
 			{
-				resultList.Add(NorlarelClient.GetFileFromServer(versionId.ToString(), Norlarel.Client.GetOperation.CopyOut, Norlarel.Client.VersionToGet.SpecificRevision, out additionalFiles));
+				resultList.Add(NorlarelClient.GetFileFromServer(versionId.ToString(), Norlarel.Client.GetOperation.CopyOutFile, Norlarel.Client.VersionToGet.Exact, out additionalFiles));
 			}
 			return resultList.ToArray();
 		}
@@ -988,11 +987,11 @@ namespace Norlarel.Integrations.Clients
 			{
 				Operation operation = item.DocumentInformation.SessionData.Operation;
 				item.Result = Result.Empty;
-				if (operation == Operation.NoOperation)
+				if (operation == Operation.None)
 				{
 					item.Command = RowCommand.Empty;
 				}
-				else if (operation == Operation.CheckOut)
+				else if (operation == Operation.Checkout)
 				{
 					if (item.FileStatus == FileStatus.CheckedOut)
 					{
@@ -1037,7 +1036,7 @@ namespace Norlarel.Integrations.Clients
 				}
 
 				item.DocumentInformation.UpdatedFileName = item.NewPath; // Alternatively copy the file back from the vault.
-				item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CheckedOutToCurrentUser;
+				item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CheckedOut;
 
 				// Update to reflect new checkout status.
 				UpdateDocumentStatusFromNorlarelItemStatus(item);
@@ -1051,14 +1050,14 @@ namespace Norlarel.Integrations.Clients
 			// ignores them.
 			matrix.ForEach(item =>
 			{
-				if (item.DocumentInformation.SessionData.Operation == Operation.Undocheckout && item.IsCheckedOut)
+				if (item.DocumentInformation.SessionData.Operation == Operation.CancelCheckout && item.IsCheckedOut)
 				{
 					item.Command = RowCommand.CancelCO;
 				}
 				else
 				{
 					item.Command = RowCommand.Empty;
-					item.DocumentInformation.SessionData.Operation = Operation.NoOperation;
+					item.DocumentInformation.SessionData.Operation = Operation.None;
 				}
 			});
 
@@ -1071,14 +1070,14 @@ namespace Norlarel.Integrations.Clients
 			matrix = resultingMatrix;
 			foreach (NorlarelItem item in matrix)
 			{
-				if (item.DocumentInformation.SessionData.Operation == Operation.Undocheckout)
+				if (item.DocumentInformation.SessionData.Operation == Operation.CancelCheckout)
 				{
 					if (!item.ResultIsOk)
 					{
 						throw new NorlarelWarningException(NorlarelFileResourceManager.Get().GetString("Norlarel.CancelCheckoutFail", item.Path));
 					}
 
-					ServerStatus type = ServerStatus.RegisteredOnServer;
+					ServerStatus type = ServerStatus.NoLocalCopy;
 					// After a successful undo, any local copy must be read-only, because it is the
 					// vault copy. A writable file left in place is reported as a failure instead
 					// of being marked as a copy.
@@ -1086,7 +1085,7 @@ namespace Norlarel.Integrations.Clients
 					{
 						if (FileAccessTest.FileIsReadOnly(item.Path))
 						{
-							type = ServerStatus.CopiedToCurrentLocation;
+							type = ServerStatus.CopiedOut;
 						}
 						else
 						{
@@ -1100,7 +1099,7 @@ namespace Norlarel.Integrations.Clients
 
 		protected override void ServerPrepareOperation(Command command, SessionData sessionData, ref bool cancelled)
 		{
-			if (command == Command.CheckIn || command == Command.CheckInAndBrowseParentAssembly || command == Command.CheckInAndBrowseInBom)
+			if (command == Command.Checkin)
 			{
 				PrepareCheckin(sessionData, ref cancelled);
 				return;
@@ -1113,15 +1112,13 @@ namespace Norlarel.Integrations.Clients
 		{
 			switch (command)
 			{
-				case Command.CheckIn:
-				case Command.CheckInAndBrowseParentAssembly:
-				case Command.CheckInAndBrowseInBom:
+				case Command.Checkin:
 					PerformCheckin(sessionData, ref cancelled);
 					break;
-				case Command.CheckOut:
+				case Command.Checkout:
 					PerformCheckout(sessionData, ref cancelled);
 					break;
-				case Command.UndoCheckOut:
+				case Command.CancelCheckout:
 					PerformCancelCheckout(sessionData, ref cancelled);
 					break;
 				case Command.GetLatestVersion:
@@ -1166,14 +1163,14 @@ namespace Norlarel.Integrations.Clients
 				Operation operation = item.DocumentInformation.SessionData.Operation;
 				ServerStatus currentStatus = item.DocumentInformation.SessionData.ServerStatus;
 				item.Result = Result.Empty;
-				if (operation == Operation.NoOperation)
+				if (operation == Operation.None)
 				{
 					item.Command = RowCommand.Empty;
 				}
 				else if (operation == Operation.Replace)
 				{
 					// One checked-out row aborts the whole replace before any row is sent.
-					if (currentStatus == ServerStatus.CheckedOutToCurrentUser)
+					if (currentStatus == ServerStatus.CheckedOut)
 					{
 						// Can't replace current version of checked out file.
 						throw new NorlarelInformationException(NorlarelFileResourceManager.Get().GetString("Norlarel.UnableToReplace", item.Name));
@@ -1212,7 +1209,7 @@ namespace Norlarel.Integrations.Clients
 
 			foreach (ITreeNode<IDocumentInformation> node in sessionData.Documents.AllNodes)
 			{
-				if (node.Content.SessionData.ServerStatus != ServerStatus.CopiedToCurrentLocation)
+				if (node.Content.SessionData.ServerStatus != ServerStatus.CopiedOut)
 				{
 					bool hasReplacedChild = false;
 					foreach (ITreeNode<IDocumentInformation> child in node.ChildItems)
@@ -1224,7 +1221,7 @@ namespace Norlarel.Integrations.Clients
 					if (hasReplacedChild)
 					{
 						// Editing a replaced child might take it back to its current version thus if no version is used we need to force an update.
-						ApplicationApi.UpdateDocument(node, UpdateScope.DocumentAndAllChildren, null);
+						ApplicationApi.UpdateDocument(node, UpdateScope.References, null);
 					}
 				}
 			}
@@ -1242,12 +1239,12 @@ namespace Norlarel.Integrations.Clients
 				// checked-out files give an information message and other states give a warning.
 				if (operation == Operation.GetLatestVersion)
 				{
-					if (currentStatus == ServerStatus.CheckedOutToCurrentUser)
+					if (currentStatus == ServerStatus.CheckedOut)
 					{
 						// Can't replace current version of checked out file.
 						throw new NorlarelInformationException(NorlarelFileResourceManager.Get().GetString("Norlarel.GetLatestVersionFail", item.Name));
 					}
-					if (currentStatus != ServerStatus.CopiedToCurrentLocation)
+					if (currentStatus != ServerStatus.CopiedOut)
 					{
 						throw new NorlarelWarningException(NorlarelFileResourceManager.Get().GetString("Norlarel.GetLatestVersionFail2", item.Name, currentStatus.ToString()));
 					}
@@ -1257,33 +1254,33 @@ namespace Norlarel.Integrations.Clients
 				}
 				else if (operation == Operation.GetSpecificVersion)
 				{
-					if (currentStatus == ServerStatus.CheckedOutToCurrentUser)
+					if (currentStatus == ServerStatus.CheckedOut)
 					{
 						// Can't replace current version of checked out file.
 						throw new NorlarelInformationException(NorlarelFileResourceManager.Get().GetString("Norlarel.GetSpecificVersionFail", item.Name));
 					}
-					if (currentStatus != ServerStatus.CopiedToCurrentLocation)
+					if (currentStatus != ServerStatus.CopiedOut)
 					{
 						throw new NorlarelWarningException(NorlarelFileResourceManager.Get().GetString("Norlarel.GetSpecificVersionFail2", item.Name, currentStatus.ToString()));
 					}
 
 					item.Command = RowCommand.SuppressInformationMessagesAndWarnings | RowCommand.CopyOut | RowCommand.GetSpecificVersion;
 				}
-				else if (operation == Operation.GetCurrentVersion)
+				else if (operation == Operation.GetUpdatedVersion)
 				{
-					if (currentStatus == ServerStatus.CheckedOutToCurrentUser)
+					if (currentStatus == ServerStatus.CheckedOut)
 					{
 						// Can't replace current version of checked out file.
 						throw new NorlarelInformationException(NorlarelFileResourceManager.Get().GetString("Norlarel.GetSpecificVersionFail", item.Name));
 					}
-					if (currentStatus != ServerStatus.CopiedToCurrentLocation)
+					if (currentStatus != ServerStatus.CopiedOut)
 					{
 						throw new NorlarelWarningException(NorlarelFileResourceManager.Get().GetString("Norlarel.GetSpecificVersionFail2", item.Name, currentStatus.ToString()));
 					}
 
 					item.Command = RowCommand.SuppressInformationMessagesAndWarnings | RowCommand.CopyOut;
 				}
-				else if (operation == Operation.CheckOut)
+				else if (operation == Operation.Checkout)
 				{
 					if (item.FileStatus == FileStatus.CheckedOut)
 					{
@@ -1294,7 +1291,7 @@ namespace Norlarel.Integrations.Clients
 						item.Command = RowCommand.SuppressInformationMessagesAndWarnings | RowCommand.CheckOut;
 					}
 				}
-				else if (operation == Operation.NoOperation)
+				else if (operation == Operation.None)
 				{
 					item.Command = RowCommand.Empty;
 				}
@@ -1314,7 +1311,7 @@ namespace Norlarel.Integrations.Clients
 			foreach (var item in matrix)
 			{
 				Operation operation = item.DocumentInformation.SessionData.Operation;
-				if (operation == Operation.GetLatestVersion || operation == Operation.GetSpecificVersion || operation == Operation.GetCurrentVersion)
+				if (operation == Operation.GetLatestVersion || operation == Operation.GetSpecificVersion || operation == Operation.GetUpdatedVersion)
 				{
 					if (!item.ResultIsOk)
 					{
@@ -1355,7 +1352,7 @@ namespace Norlarel.Integrations.Clients
 						Validator.AssertTrue(item.VersionId == item.DocumentInformation.ServerIdentifier);
 					}
 				}
-				else if (operation == Operation.CheckOut)
+				else if (operation == Operation.Checkout)
 				{
 					if (!item.ResultIsOk)
 					{
@@ -1365,7 +1362,7 @@ namespace Norlarel.Integrations.Clients
 					{
 						throw new UnexpectedDataFromServerException(NorlarelFileResourceManager.Get().GetString("Norlarel.CheckoutFileFail2", item.Path, item.FileStatus.ToString()));
 					}
-					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CheckedOutToCurrentUser;
+					item.DocumentInformation.SessionData.ServerStatus = ServerStatus.CheckedOut;
 
 					UpdateDocumentStatusFromNorlarelItemStatus(item);
 				}

@@ -205,6 +205,7 @@ enum RowCommand
 	CheckIn = 32,
  	CopyOut = 64,
  	Properties = 128, /* Overrules the row result. The actual values can be obtained in response to calling Adi::requestKzCO() */
+	UpdateOptions = 256, /* Writes the row's property matrix to the vault object, then returns the vault's values like SetProperty. */
  	CancelCO = 512,
  	GetVersion = 1024,
 	GetLatestVersion = 2048,
@@ -213,6 +214,7 @@ enum RowCommand
  	GetObjectInformation = 16384,
 	GetObjectProperties = 32768,
 	Unused2 = 65536,
+	SetProperty = 65536, /* Returns the vault object's property values as the row's property matrix (Result PropertyMatrixUpdated). */
 	Commit = 131072,
 	KeepLocalFile = 262144,
 	KeepCheckedOut = 524288,

@@ -312,6 +312,21 @@ namespace Norlarel.Compilations
 
 
         /// <summary>
+        /// SelectNode as a caller starts it: the spread begins at depth 0.
+        /// </summary>
+        public void SelectNode( ITreeNode<TNodeType> node )
+        {
+            this.SelectNode( node, 0 );
+        }
+
+
+        public void DeselectNode( ITreeNode<TNodeType> node )
+        {
+            this.DeselectNode( node, 0 );
+        }
+
+
+        /// <summary>
         /// Talks to the node selector directly: no dependencies are followed and no events or
         /// count-change notifications are raised.
         /// </summary>

@@ -206,7 +206,7 @@ namespace Norlarel.Integrations.Common
 										if (di == null)
 										{
 											di = new TreeNode<IDocumentInformation>(new DocumentInformation(fi.Name));
-											di.Content.SessionData.FileFromServer = new FileFromServer(fi.VersionId.ToString(), fi.Name, ServerStatus.None, null);
+											di.Content.SessionData.FileFromServer = new FileFromServer(fi.VersionId.ToString(), fi.Name, ServerStatus.NoLocalCopy, null);
 											newCompilation.AllNodes.Add(di);
 										}
 										parentNode.AddChild(di);

@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Norlarel.Common.Resources;
-using Norlarel.Common.Utility;
 using Norlarel.Compilations;
-using Norlarel.Integrations.Common.Model;
 using Norlarel.Integrations.Common.User_Interface.User_Controls;
 
 namespace Norlarel.Integrations.Common
@@ -114,10 +112,10 @@ namespace Norlarel.Integrations.Common
             this.compilationSelectorTreeRelated.AfterSelect += (sender, e) =>
             {
 
-                // A document whose server status is ReadWriteNotLatest gets the copy-structure
+                // A document whose server status is NoLocalCopy gets the copy-structure
                 // details panel instead of the normal details. The two panels share one split
                 // panel, so exactly one is made visible and docked to fill it.
-                if (e.Document.Content.SessionData.FileFromServer.ServerStatus == Norlarel.Client.ServerStatus.ReadWriteNotLatest)
+                if (e.Document.Content.SessionData.FileFromServer.ServerStatus == Norlarel.Client.ServerStatus.NoLocalCopy)
                 {
                     this.documentDetails2.Visible = false;
 

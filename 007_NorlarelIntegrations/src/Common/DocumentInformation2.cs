@@ -19,6 +19,20 @@ namespace Norlarel.Integrations.Common
 	/// </summary>
 	public class DocumentSelectForm : ModalBaseForm
 	{
+		public DocumentSelectForm()
+		{
+		}
+
+		public DocumentSelectForm(ITranslationApi translationApi)
+		{
+			TranslationApi = translationApi;
+		}
+
+		/// <summary>
+		/// Labels of the host for template definitions and instances; null when none was given.
+		/// </summary>
+		protected ITranslationApi TranslationApi { get; private set; }
+
 		/// <summary>
 		/// Generic method for setting fonts for treenodes based on status
 		/// </summary>
@@ -235,7 +249,7 @@ namespace Norlarel.Integrations.Common
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.buttonOk = new System.Windows.Forms.Button();
 			this.splitContainer1 = new System.Windows.Forms.SplitContainer();
-			this.documentTree = new global::Norlarel.Integrations.Common.CompilationTreeView();
+			this.documentTree = new global::Norlarel.Integrations.CompilationTreeView();
 			this.documentDetails1 = new global::Norlarel.Integrations.Common.DocumentDetails();
 			this.warningControlNotLatest = new global::Norlarel.Integrations.Common.WarningControl();
 			this.documentDetails2 = new global::Norlarel.Integrations.Common.DocumentDetails2();
@@ -294,7 +308,7 @@ namespace Norlarel.Integrations.Common
 			this.documentTree.Size = new System.Drawing.Size(212, 398);
 			this.documentTree.TabIndex = 4;
 			this.documentTree.WhatToDisplay = CompilationTreeView.WhatToDisplayInTree.AllDocuments;
-			this.documentTree.AfterSelect += new Norlarel.Integrations.Common.DocumentTreeEventHandler(this.documentTree_AfterSelect);
+			this.documentTree.AfterSelect += new Norlarel.Integrations.DocumentTreeEventHandler(this.documentTree_AfterSelect);
 			// 
 			// documentDetails1
 			// 

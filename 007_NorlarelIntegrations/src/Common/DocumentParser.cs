@@ -1,4 +1,3 @@
-using Norlarel.Common.Vaults;
 using Norlarel.Compilations;
 using Norlarel.Integrations.Compilations;
 using System;

@@ -1,10 +1,7 @@
 using Norlarel.Common;
-using Norlarel.Common.Map.Crypto;
-using Norlarel.Common.Map.Processing;
 using Norlarel.Common.Resources;
 using Norlarel.Contracts;
 using Norlarel.Integrations.Compilations;
-using Norlarel.Visualization;
 
 namespace Norlarel.Integrations.Common
 {

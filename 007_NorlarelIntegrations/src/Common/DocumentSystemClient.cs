@@ -338,7 +338,7 @@ namespace Norlarel.Integrations.Common
                         }
                         else
                         {
-                            var fileinfo = GetFileFromServer(selection.RecentFileId.ToString(), GetOperation.GetSpecificVersion, VersionToGet.NormalVersion, out additionalfilenames);
+                            var fileinfo = GetFileFromServer(selection.RecentFileId.ToString(), selection.CustomOpenOperation == CustomOpenOperation.Checkout ? GetOperation.CheckOutFile : GetOperation.CopyOutFile, VersionToGet.Exact, out additionalfilenames);
                             fileNames = new string[] { fileinfo.FileName };
                             if (warnIfNotLatest)
                             {
@@ -544,7 +544,7 @@ namespace Norlarel.Integrations.Common
             foreach (ITreeNode<IDocumentInformation> node in sessionData.Documents.AllNodes)
             {
                 DocumentSessionData docInfo = node.Content.SessionData;
-                if (docInfo.ServerStatus != ServerStatus.Outdated && docInfo.ServerStatus != ServerStatus.CheckedOut)
+                if (docInfo.ServerStatus != ServerStatus.CopiedOut && docInfo.ServerStatus != ServerStatus.CheckedOut)
                     continue;
                 if (docInfo.FileFromServer.IsLatestVersion)
                     continue;
@@ -663,7 +663,7 @@ namespace Norlarel.Integrations.Common
                     // Copy structure needs at least one selectable node, and every top node must
                     // already be on the server. A top node with no server file or with status New
                     // makes the command unavailable.
-                    if (selector.NumberOfSelectableNodes < 1 || selector.TopNodes.Any(n => n.Content.SessionData.FileFromServer == null || n.Content.SessionData.FileFromServer.ServerStatus == ServerStatus.New))
+                    if (selector.NumberOfSelectableNodes < 1 || selector.TopNodes.Any(n => n.Content.SessionData.FileFromServer == null || n.Content.SessionData.FileFromServer.ServerStatus == ServerStatus.Unregistered))
                     {
                         throw new NorlarelInformationException(((SynchronizedResourceManger)(NorlarelFileResourceManager.Get())).GetString("Norlarel.CopyStructureUnavailable"));
                     }
@@ -752,7 +752,7 @@ namespace Norlarel.Integrations.Common
 
                     foreach (ITreeNode<IDocumentInformation> node in CurrentSessionData.Documents.AllNodes)
                     {
-                        if (node.Content.SessionData.FileFromServer == null || node.Content.SessionData.FileFromServer.ServerStatus == ServerStatus.New)
+                        if (node.Content.SessionData.FileFromServer == null || node.Content.SessionData.FileFromServer.ServerStatus == ServerStatus.Unregistered)
                         {
                             node.Content.SessionData.Operation = Operation.Checkin;
                         }
@@ -765,7 +765,7 @@ namespace Norlarel.Integrations.Common
                 if (csf.ShowDialog() == DialogResult.OK)
                 {
                     // The copied structure is checked in, but it stays checked out and open.
-                    SelectedCommandResult result = CheckinCurrentStructure(CheckinOption.KeepCheckedOut | CheckinOption.KeepDocumentsOpen);
+                    SelectedCommandResult result = CheckinCurrentStructure(CheckinOption.KeepCheckedOut | CheckinOption.CopyOutAfterSuccessfullCheckin);
                     // On a cancelled check-in, the copies are closed and any file still marked New
                     // is deleted. Deletion is best-effort, so one locked file does not stop the
                     // others from being removed.
@@ -778,7 +778,7 @@ namespace Norlarel.Integrations.Common
                         }
                         foreach (var doc in CurrentSessionData.Documents.AllNodes)
                         {
-                            if (doc.Content.SessionData.ServerStatus ==  ServerStatus.New)
+                            if (doc.Content.SessionData.ServerStatus ==  ServerStatus.Unregistered)
                             {
                                 try
                                 {
@@ -904,20 +904,20 @@ namespace Norlarel.Integrations.Common
             VerifyCheckoutFolderIsValid();
 
             CompilationSelectResult result = UserInteraction.SelectDocumentForOperation(
-                listRecursiveOnly: false,
-                commandString: GetCommandName(cmd),
-                useCheckinOptions: false,
-                saveset: SaveSettings.NotRequired,
-                rebuildSetting: this.GetRebuildSettings(cmd),
+                confirm: false,
+                commandName: GetCommandName(cmd),
+                showInconsistentAsError: false,
+                saveSettings: SaveSettings.NotRequired,
+                rebuildOption: this.GetRebuildSettings(cmd),
                 retainSetting: RetainSetting.Disabled,
-                getDocuments: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
-                saveDocuments: this.SaveDocumentForOperation,
-                copyOut: null,
-                updated: null,
-                updatedAndCopyOut: null,
-                copyOutRetain: null,
-                rebulidDocuments: this.RebuilDocumentForOperation,
-                getObjects: () =>
+                getFilesForSaveDelegate: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
+                saveFilesDelegate: this.SaveDocumentForOperation,
+                mapTemplateInstanceDelegate: null,
+                copyoutTemplateInstanceDelegate: null,
+                consistencyCheck: null,
+                checkoutFilesDelegate: null,
+                rebuildFilesDelegate: this.RebuilDocumentForOperation,
+                getCompilationDelegate: () =>
                 {
                     ParseDocumentsAndGetInformation(ParsingScope.SelectedDocuments, false);
                     ApplicationIntegrationDocumentCompilation compilation = CurrentSessionData.Documents;
@@ -950,7 +950,7 @@ namespace Norlarel.Integrations.Common
 
                     return selector;
                 },
-                beforeOperation: null
+                repackCompilationDelegate: null
             );
 
             if (result.OperationCancelled)
@@ -1036,20 +1036,20 @@ namespace Norlarel.Integrations.Common
             Command cmd = Command.Replace;
 
             CompilationSelectResult result = UserInteraction.SelectDocumentForOperation(
-                listRecursiveOnly: false,
-                commandString: GetCommandName(cmd),
-                useCheckinOptions: false,
-                saveset: SaveSettings.NotRequired,
-                rebuildSetting: this.GetRebuildSettings(cmd),
+                confirm: false,
+                commandName: GetCommandName(cmd),
+                showInconsistentAsError: false,
+                saveSettings: SaveSettings.NotRequired,
+                rebuildOption: this.GetRebuildSettings(cmd),
                 retainSetting: RetainSetting.Disabled,
-                getDocuments: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
-                saveDocuments: this.SaveDocumentForOperation,
-                copyOut: null,
-                updated: null,
-                updatedAndCopyOut: null,
-                copyOutRetain: null,
-                rebulidDocuments: this.RebuilDocumentForOperation,
-                getObjects: () =>
+                getFilesForSaveDelegate: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
+                saveFilesDelegate: this.SaveDocumentForOperation,
+                mapTemplateInstanceDelegate: null,
+                copyoutTemplateInstanceDelegate: null,
+                consistencyCheck: null,
+                checkoutFilesDelegate: null,
+                rebuildFilesDelegate: this.RebuilDocumentForOperation,
+                getCompilationDelegate: () =>
                 {
                     ParseDocumentsAndGetInformation(ParsingScope.ActiveDocumentWithRecursion, false);
                     ApplicationIntegrationDocumentCompilation compilation = CurrentSessionData.Documents;
@@ -1077,7 +1077,7 @@ namespace Norlarel.Integrations.Common
                     
                     return selector;
                 },
-                beforeOperation: null
+                repackCompilationDelegate: null
             );
 
             if (result.OperationCancelled)
@@ -1091,7 +1091,7 @@ namespace Norlarel.Integrations.Common
                 {
                     // An outdated document cannot be replaced. Nor can one whose parent is checked
                     // out: one checked-out parent and several get different messages.
-                    if (document.Content.SessionData.ServerStatus == ServerStatus.Outdated)
+                    if (document.Content.SessionData.ServerStatus == ServerStatus.CopiedOut)
                     {
                         throw new NorlarelInformationException(((SynchronizedResourceManger)(NorlarelFileResourceManager.Get())).GetString("Norlarel.ReplaceUnavailable3", System.IO.Path.GetFileName(document.Content.FileName)));
                     }
@@ -1202,29 +1202,29 @@ namespace Norlarel.Integrations.Common
             bool keepCheckedOut = (checkinOption & (CheckinOption.KeepCheckedOut | CheckinOption.RemoveFileAfterSuccessfullRegister)) > 0;
 
             CompilationSelectResult result = UserInteraction.SelectDocumentForOperation(
-                listRecursiveOnly: false,
-                commandString: GetCommandName(command),
-                useCheckinOptions: true,
-                saveset: this.SaveSettings,
-                rebuildSetting: this.GetRebuildSettings(command),
+                confirm: false,
+                commandName: GetCommandName(command),
+                showInconsistentAsError: true,
+                saveSettings: this.SaveSettings,
+                rebuildOption: this.GetRebuildSettings(command),
                 retainSetting: RetainSetting.Disabled,
-                getDocuments: () => this.ApplicationApi.GetOpenFilesRequiringSave(command),
-                saveDocuments: this.SaveDocumentForOperation,
-                copyOut: () =>
+                getFilesForSaveDelegate: () => this.ApplicationApi.GetOpenFilesRequiringSave(command),
+                saveFilesDelegate: this.SaveDocumentForOperation,
+                mapTemplateInstanceDelegate: () =>
                 {
                     List<int> documentsToCopyOut = new List<int>();
                     // New template instances whose template definition child is at its latest
                     // version are marked on the server as copied out from that definition. The
                     // returned version ids are passed to the updated callback. ServerIdentifier of
                     // the definition must parse as an integer.
-                    foreach (var templateInstance in (from n in CurrentSessionData.Documents.AllNodes where n.Content.DocumentType == TemplateDocumentType.TemplateInstance && n.Content.SessionData.ServerStatus == ServerStatus.New && n.ChildItems.Any(f => f.Content.DocumentType == TemplateDocumentType.TemplateDefinition && f.Content.SessionData.FileFromServer != null && f.Content.SessionData.FileFromServer.IsLatestVersion) select new { TemplateInstance = n.Content, FactoryVersionId = int.Parse(n.ChildItems.First(f => f.Content.DocumentType == TemplateDocumentType.TemplateDefinition).Content.ServerIdentifier) }).ToList())
+                    foreach (var templateInstance in (from n in CurrentSessionData.Documents.AllNodes where n.Content.DocumentType == TemplateDocumentType.TemplateInstance && n.Content.SessionData.ServerStatus == ServerStatus.Unregistered && n.ChildItems.Any(f => f.Content.DocumentType == TemplateDocumentType.TemplateDefinition && f.Content.SessionData.FileFromServer != null && f.Content.SessionData.FileFromServer.IsLatestVersion) select new { TemplateInstance = n.Content, FactoryVersionId = int.Parse(n.ChildItems.First(f => f.Content.DocumentType == TemplateDocumentType.TemplateDefinition).Content.ServerIdentifier) }).ToList())
                     {
                         int versionId = MarkFileAsCopiedOut(templateInstance.TemplateInstance.FileName, templateInstance.FactoryVersionId);
                         documentsToCopyOut.Add(versionId);
                     }
                     return documentsToCopyOut.ToArray();
                 },
-                updated: (int[] documentsToCopyOut) =>
+                copyoutTemplateInstanceDelegate: (int[] documentsToCopyOut) =>
                 {
                     // OperationPrepare is deferred until the first instance actually needs
                     // copying. Completed and cleanup run only if prepare ran.
@@ -1260,14 +1260,14 @@ namespace Norlarel.Integrations.Common
                         }
                     }
                 },
-                updatedAndCopyOut: () =>
+                consistencyCheck: () =>
                 {
                     List<IDocumentInformation> instancesRequiringCheckout = null;
 
                     // Every template instance must have a TemplateDefinition child; First throws
                     // otherwise.
                     var instancesAndFactories = (from i in CurrentSessionData.Documents.AllNodes where i.Content.DocumentType == TemplateDocumentType.TemplateInstance select new { Instance = i.Content, Factory = i.ChildItems.First(f => f.Content.DocumentType == TemplateDocumentType.TemplateDefinition).Content, AssociatedFactoryId = DocumentInformation.GetAssociatedFactoryId(i), FactoryId = DocumentInformation.GetFactoryId(i.ChildItems.First(f => f.Content.DocumentType == TemplateDocumentType.TemplateDefinition).Content) }).ToList();
-                    var checkedOutInstancesUsingOldFactories = (from im in instancesAndFactories where im.Instance.SessionData.ServerStatus == ServerStatus.New && (im.Factory.SessionData.ServerStatus == ServerStatus.CheckedOut || im.Factory.SessionData.ServerStatus == ServerStatus.Outdated) select im).ToList();
+                    var checkedOutInstancesUsingOldFactories = (from im in instancesAndFactories where im.Instance.SessionData.ServerStatus == ServerStatus.Unregistered && (im.Factory.SessionData.ServerStatus == ServerStatus.CheckedOut || im.Factory.SessionData.ServerStatus == ServerStatus.CopiedOut) select im).ToList();
                     var temp = from im in checkedOutInstancesUsingOldFactories where im.Factory.SessionData.FileFromServer.IsLatestVersion == false select im;
                     // A new instance built from a checked-out or outdated factory that is not the
                     // latest version stops the check-in.
@@ -1290,8 +1290,8 @@ namespace Norlarel.Integrations.Common
                             // Instances or factories that are on the server but not at their
                             // latest version must be updated before anything else, so the check-in
                             // stops and lists them.
-                            instancesRequiringCheckoutNames.AddRange(from im in instancesAndFactories where (im.Instance.SessionData.ServerStatus == ServerStatus.CheckedOut || im.Instance.SessionData.ServerStatus == ServerStatus.Outdated) && im.Instance.SessionData.FileFromServer.IsLatestVersion == false select im.Instance.DisplayName);
-                            instancesRequiringCheckoutNames.AddRange((from im in instancesAndFactories where (im.Factory.SessionData.ServerStatus == ServerStatus.CheckedOut || im.Factory.SessionData.ServerStatus == ServerStatus.Outdated) && im.Factory.SessionData.FileFromServer.IsLatestVersion == false select im.Factory.DisplayName).Distinct());
+                            instancesRequiringCheckoutNames.AddRange(from im in instancesAndFactories where (im.Instance.SessionData.ServerStatus == ServerStatus.CheckedOut || im.Instance.SessionData.ServerStatus == ServerStatus.CopiedOut) && im.Instance.SessionData.FileFromServer.IsLatestVersion == false select im.Instance.DisplayName);
+                            instancesRequiringCheckoutNames.AddRange((from im in instancesAndFactories where (im.Factory.SessionData.ServerStatus == ServerStatus.CheckedOut || im.Factory.SessionData.ServerStatus == ServerStatus.CopiedOut) && im.Factory.SessionData.FileFromServer.IsLatestVersion == false select im.Factory.DisplayName).Distinct());
                             if (instancesRequiringCheckoutNames.Count > 0)
                             {
                                 return new TemplateComponentConsistencyCheckResult(TemplateComponentConsistencyCheckAction.Stop,  ((SynchronizedResourceManger)(NorlarelFileResourceManager.Get())).GetString("DocumentSystemClient.iComponent.OldInstance", MakeBulletList(instancesRequiringCheckoutNames)));
@@ -1316,7 +1316,7 @@ namespace Norlarel.Integrations.Common
                     }
                     return null;
                 },
-                copyOutRetain: () =>
+                checkoutFilesDelegate: () =>
                 {
                     this.ApplicationApi.OperationPrepare(Command.Checkout, CurrentSessionData.Documents);
                     try
@@ -1362,8 +1362,8 @@ namespace Norlarel.Integrations.Common
                         this.ApplicationApi.OperationCleanup(Command.Checkout, CurrentSessionData.Documents);
                     }
                 },
-                rebulidDocuments: this.RebuilDocumentForOperation,
-                getObjects: () =>
+                rebuildFilesDelegate: this.RebuilDocumentForOperation,
+                getCompilationDelegate: () =>
                 {
                     ParseDocumentsAndGetInformation(ParsingScope.AllTopLevelDocumentsRecursive, false, true);
 
@@ -1402,7 +1402,7 @@ namespace Norlarel.Integrations.Common
 
                     return selector;
                 },
-                beforeOperation: () =>
+                repackCompilationDelegate: () =>
                 {
                     UpdateOpenWindows();
                     // Nodes with no operation, and no ancestor with one, are dropped before the
@@ -1594,7 +1594,7 @@ namespace Norlarel.Integrations.Common
         {
             // Taken before the server operation, while these documents are still New, writable and
             // not library components. Their status after the check-in is used further down.
-            var checkinDocs = CurrentSessionData.Documents.AllNodes.Where(d => d.Content.SessionData.ServerStatus == ServerStatus.New && d.Content.IsReadOnly == false && d.Content.IsLibraryComponent == false).ToArray();
+            var checkinDocs = CurrentSessionData.Documents.AllNodes.Where(d => d.Content.SessionData.ServerStatus == ServerStatus.Unregistered && d.Content.IsReadOnly == false && d.Content.IsLibraryComponent == false).ToArray();
 
             foreach (var ti in CurrentSessionData.Documents.AllNodes.Where(d => d.Content.DocumentType == TemplateDocumentType.TemplateInstance))
             {
@@ -1646,12 +1646,12 @@ namespace Norlarel.Integrations.Common
 
                     // One step per counted document, one per library component, plus one final
                     // step. Reopening and removing originals add one each. Example: 5 documents, 2
-                    // components and KeepDocumentsOpen give 9.
+                    // components and CopyOutAfterSuccessfullCheckin give 9.
                     progressForm.StepCount = progressForm.DocumentCount + designlibraryComponents.Count + 1;
 
-                    if ((checkinOption & CheckinOption.KeepDocumentsOpen) > 0)
+                    if ((checkinOption & CheckinOption.CopyOutAfterSuccessfullCheckin) > 0)
                         progressForm.StepCount += 1;
-                    if ((checkinOption & CheckinOption.RemoveOrginalFilesAfterRegisterToAnotherFolder) > 0)
+                    if ((checkinOption & CheckinOption.RemoveFileAfterSuccessfullRegister) > 0)
                         progressForm.StepCount += 1;
 
                     progressForm.RefreshParallel();
@@ -1710,7 +1710,7 @@ namespace Norlarel.Integrations.Common
                     return SelectedCommandResult.Cancelled;
                 }
 
-                if ((checkinOption & CheckinOption.KeepDocumentsOpen) > 0)
+                if ((checkinOption & CheckinOption.CopyOutAfterSuccessfullCheckin) > 0)
                 {
                     if (EnableProcessingForm)
                     {
@@ -1741,7 +1741,7 @@ namespace Norlarel.Integrations.Common
                         progressForm.RefreshParallel();
                     }
                 }
-                if ((checkinOption & CheckinOption.RemoveOrginalFilesAfterRegisterToAnotherFolder) > 0)
+                if ((checkinOption & CheckinOption.RemoveFileAfterSuccessfullRegister) > 0)
                 {
                     if (EnableProcessingForm)
                     {
@@ -1752,7 +1752,7 @@ namespace Norlarel.Integrations.Common
 
                     // Only documents whose status changed from New during the check-in have their
                     // original local files deleted. Deletion errors are ignored.
-                    var orginalFiles = checkinDocs.Where(n => n.Content.SessionData.ServerStatus != ServerStatus.New);
+                    var orginalFiles = checkinDocs.Where(n => n.Content.SessionData.ServerStatus != ServerStatus.Unregistered);
 
                     foreach (var doc in orginalFiles)
                     {
@@ -1860,20 +1860,20 @@ namespace Norlarel.Integrations.Common
             Command cmd = Command.Checkout;
 
             CompilationSelectResult result = UserInteraction.SelectDocumentForOperation(
-                listRecursiveOnly: false,
-                commandString: GetCommandName(cmd),
-                useCheckinOptions: false,
-                saveset: SaveSettings.RequireSaveCompilationDocuments,
-                rebuildSetting: this.GetRebuildSettings(cmd),
+                confirm: false,
+                commandName: GetCommandName(cmd),
+                showInconsistentAsError: false,
+                saveSettings: SaveSettings.RequireSaveCompilationDocuments,
+                rebuildOption: this.GetRebuildSettings(cmd),
                 retainSetting: this.RetainSetting,
-                getDocuments: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
-                saveDocuments: this.SaveDocumentForOperation,
-                copyOut: null,
-                updated: null,
-                updatedAndCopyOut: null,
-                copyOutRetain: null,
-                rebulidDocuments: this.RebuilDocumentForOperation,
-                getObjects: () =>
+                getFilesForSaveDelegate: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
+                saveFilesDelegate: this.SaveDocumentForOperation,
+                mapTemplateInstanceDelegate: null,
+                copyoutTemplateInstanceDelegate: null,
+                consistencyCheck: null,
+                checkoutFilesDelegate: null,
+                rebuildFilesDelegate: this.RebuilDocumentForOperation,
+                getCompilationDelegate: () =>
                 {
                     ParseDocumentsAndGetInformation(ParsingScope.AllTopLevelDocumentsRecursive, false, true);
 
@@ -1895,7 +1895,7 @@ namespace Norlarel.Integrations.Common
 
                     return selector;
                 },
-                beforeOperation: null
+                repackCompilationDelegate: null
             );
 
             if (result.OperationCancelled)
@@ -1961,20 +1961,20 @@ namespace Norlarel.Integrations.Common
 
             // Cancel checkout uses the recursive-only listing.
             CompilationSelectResult result = UserInteraction.SelectDocumentForOperation(
-                listRecursiveOnly: true,
-                commandString: GetCommandName(cmd),
-                useCheckinOptions: false,
-                saveset: SaveSettings.NotRequired,
-                rebuildSetting: this.GetRebuildSettings(cmd),
+                confirm: true,
+                commandName: GetCommandName(cmd),
+                showInconsistentAsError: false,
+                saveSettings: SaveSettings.NotRequired,
+                rebuildOption: this.GetRebuildSettings(cmd),
                 retainSetting: RetainSetting.Disabled,
-                getDocuments: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
-                saveDocuments: this.SaveDocumentForOperation,
-                copyOut: null,
-                updated: null,
-                updatedAndCopyOut: null,
-                copyOutRetain: null,
-                rebulidDocuments: this.RebuilDocumentForOperation,
-                getObjects: () =>
+                getFilesForSaveDelegate: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
+                saveFilesDelegate: this.SaveDocumentForOperation,
+                mapTemplateInstanceDelegate: null,
+                copyoutTemplateInstanceDelegate: null,
+                consistencyCheck: null,
+                checkoutFilesDelegate: null,
+                rebuildFilesDelegate: this.RebuilDocumentForOperation,
+                getCompilationDelegate: () =>
                 {
                     ParseDocumentsAndGetInformation(ParsingScope.AllTopLevelDocumentsRecursive, false);
                     ApplicationIntegrationDocumentCompilation compilation = CurrentSessionData.Documents;
@@ -1992,7 +1992,7 @@ namespace Norlarel.Integrations.Common
 
                     return selector;
                 },
-                beforeOperation: null
+                repackCompilationDelegate: null
             );
 
             if (result.OperationCancelled)
@@ -2041,20 +2041,20 @@ namespace Norlarel.Integrations.Common
             AssertUserIsAuthenticated();
 
             CompilationSelectResult result = UserInteraction.SelectDocumentForOperation(
-                listRecursiveOnly: false,
-                commandString: GetCommandName(cmd),
-                useCheckinOptions: false,
-                saveset: SaveSettings.NotRequired,
-                rebuildSetting: this.GetRebuildSettings(cmd),
+                confirm: false,
+                commandName: GetCommandName(cmd),
+                showInconsistentAsError: false,
+                saveSettings: SaveSettings.NotRequired,
+                rebuildOption: this.GetRebuildSettings(cmd),
                 retainSetting: RetainSetting.Disabled,
-                getDocuments: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
-                saveDocuments: this.SaveDocumentForOperation,
-                copyOut: null,
-                updated: null,
-                updatedAndCopyOut: null,
-                copyOutRetain: null,
-                rebulidDocuments: this.RebuilDocumentForOperation,
-                getObjects: () =>
+                getFilesForSaveDelegate: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
+                saveFilesDelegate: this.SaveDocumentForOperation,
+                mapTemplateInstanceDelegate: null,
+                copyoutTemplateInstanceDelegate: null,
+                consistencyCheck: null,
+                checkoutFilesDelegate: null,
+                rebuildFilesDelegate: this.RebuilDocumentForOperation,
+                getCompilationDelegate: () =>
                 {
                     ParseDocumentsAndGetInformation(ParsingScope.AllTopLevelDocumentsRecursive, false);
                     ApplicationIntegrationDocumentCompilation compilation = CurrentSessionData.Documents;
@@ -2085,7 +2085,7 @@ namespace Norlarel.Integrations.Common
 
                     return selector;
                 },
-                beforeOperation: null
+                repackCompilationDelegate: null
             );
 
             if (result.OperationCancelled)
@@ -2138,7 +2138,7 @@ namespace Norlarel.Integrations.Common
                     // After fetching, instances that are being checked out or are new, and whose
                     // children were fetched, are regenerated. There is one call per distinct
                     // factory file, with all of its instances.
-                    var instances = (from d in CurrentSessionData.Documents.AllNodes where d.Content.DocumentType == TemplateDocumentType.TemplateInstance && (d.Content.SessionData.Operation == Operation.Checkout || d.Content.SessionData.ServerStatus == ServerStatus.New) && d.ChildItems.Any(f => f.Content.SessionData.Operation == Operation.GetLatestVersion || f.Content.SessionData.Operation == Operation.GetSpecificVersion) select new { InstanceFilename = d.Content.FileNameOrUpdatedFileName, FactoryFilename = d.ChildItems.First(f => f.Content.DocumentType == TemplateDocumentType.TemplateDefinition).Content.FileNameOrUpdatedFileName }).ToList();
+                    var instances = (from d in CurrentSessionData.Documents.AllNodes where d.Content.DocumentType == TemplateDocumentType.TemplateInstance && (d.Content.SessionData.Operation == Operation.Checkout || d.Content.SessionData.ServerStatus == ServerStatus.Unregistered) && d.ChildItems.Any(f => f.Content.SessionData.Operation == Operation.GetLatestVersion || f.Content.SessionData.Operation == Operation.GetSpecificVersion) select new { InstanceFilename = d.Content.FileNameOrUpdatedFileName, FactoryFilename = d.ChildItems.First(f => f.Content.DocumentType == TemplateDocumentType.TemplateDefinition).Content.FileNameOrUpdatedFileName }).ToList();
                     if (instances.Count > 0)
                     {
                         foreach (var factory in (from d in instances select d.FactoryFilename).Distinct())
@@ -2259,20 +2259,20 @@ namespace Norlarel.Integrations.Common
 
             // Parse documents and show user dialog. Get user input and selected nodes
             CompilationSelectResult result = UserInteraction.SelectDocumentForOperation(
-                listRecursiveOnly: false,
-                commandString: GetCommandName(cmd),
-                useCheckinOptions: false,
-                saveset: SaveSettings.RequireSaveAllDocuments,
-                rebuildSetting: this.GetRebuildSettings(cmd),
+                confirm: false,
+                commandName: GetCommandName(cmd),
+                showInconsistentAsError: false,
+                saveSettings: SaveSettings.RequireSaveAllDocuments,
+                rebuildOption: this.GetRebuildSettings(cmd),
                 retainSetting: RetainSetting.Disabled,
-                getDocuments: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
-                saveDocuments: this.SaveDocumentForOperation,
-                copyOut: null,
-                updated: null,
-                updatedAndCopyOut: null,
-                copyOutRetain: null,
-                rebulidDocuments: this.RebuilDocumentForOperation,
-                getObjects: () =>
+                getFilesForSaveDelegate: () => this.ApplicationApi.GetOpenFilesRequiringSave(cmd),
+                saveFilesDelegate: this.SaveDocumentForOperation,
+                mapTemplateInstanceDelegate: null,
+                copyoutTemplateInstanceDelegate: null,
+                consistencyCheck: null,
+                checkoutFilesDelegate: null,
+                rebuildFilesDelegate: this.RebuilDocumentForOperation,
+                getCompilationDelegate: () =>
                 {
                     ParseDocumentsAndGetInformation(ParsingScope.ActiveDocumentWithoutRecursion, true);
 
@@ -2292,7 +2292,7 @@ namespace Norlarel.Integrations.Common
 
                     return selector;
                 },
-                beforeOperation: null
+                repackCompilationDelegate: null
             );
 
             if (result.OperationCancelled)
@@ -2659,7 +2659,7 @@ namespace Norlarel.Integrations.Common
             // set document status to unknow, they may already have been parsed and marked as fetched with Norlarel data, but need to be renewed.
             compilation.ForEach(document =>
             {
-                document.SessionData.ServerStatus = ServerStatus.Unknown;
+                document.SessionData.ServerStatus = ServerStatus.NotDetermined;
             });
 
             return compilation;
@@ -2713,7 +2713,7 @@ namespace Norlarel.Integrations.Common
 
         private bool DoesDocumentExistOnServer(IDocumentInformation topDocument)
         {
-            if (topDocument.SessionData.ServerStatus == ServerStatus.Outdated ||
+            if (topDocument.SessionData.ServerStatus == ServerStatus.CopiedOut ||
                 topDocument.SessionData.ServerStatus == ServerStatus.CheckedOut)
             {
                 return true;

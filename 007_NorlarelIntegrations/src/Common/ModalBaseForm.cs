@@ -2,10 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Norlarel.Common.Resources;
-using Norlarel.Common.Settings;
-using Norlarel.Client.Session.Messages;
 using System.Runtime.CompilerServices;
-using Norlarel.Client.Common;
 
 namespace Norlarel.Integrations.Common
 {

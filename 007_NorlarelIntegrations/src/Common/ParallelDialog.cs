@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using System.Windows.Forms;
-using Norlarel.Common.Settings;
 
 namespace Norlarel.Integrations.Common
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.Drawing;
 
 namespace Norlarel.Integrations.Common

@@ -6,13 +6,11 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Norlarel.Client;
-using Norlarel.Client.Compilations;
 using Norlarel.Common;
 using Norlarel.Common.Resources;
 using Norlarel.Compilations;
 using Norlarel.Integrations.Common.User_Interface.User_Controls;
 using Norlarel.Integrations.Compilations;
-using Norlarel.Integrations.Compilations.Trees;
 using Norlarel.Integrations.Common.Properties;
 
 #endregion
@@ -130,8 +128,8 @@ namespace Norlarel.Integrations.Common
             MinimumSize = this.FormMinSize;
 
             #region set wizard steps
-            saveAllDocumentsIsRequired_ = (saveSettings & SaveSettings.AllDocuments) > 0;
-            saveCompilationDocumentsIsRequired_ = (saveSettings & SaveSettings.CompilationDocuments) > 0;
+            saveAllDocumentsIsRequired_ = (saveSettings & SaveSettings.RequireSaveAllDocuments) > 0;
+            saveCompilationDocumentsIsRequired_ = (saveSettings & SaveSettings.RequireSaveCompilationDocuments) > 0;
 
             getFilesForSaveDelegate_ = getFilesForSaveDelegate;
             saveFilesDelegate_ = saveFilesDelegate;
@@ -173,7 +171,7 @@ namespace Norlarel.Integrations.Common
                 LoadSelector();
 
                 //only one item in the tree and no need for extra steps
-                if (Selector.AllNodesCount == 1 && rebuildSetting_ == RebuildSetting.NoRebuild && retainSetting_ == RetainSetting.DontRetainFiles)
+                if (Selector.AllNodesCount == 1 && rebuildSetting_ == RebuildSetting.Disabled && retainSetting_ == RetainSetting.Disabled)
                 {
                     NumberOfSelectedNodes = 1;
                     EarlyExitAvailable = true;
@@ -291,7 +289,7 @@ namespace Norlarel.Integrations.Common
             consistencyCheckResult_ = consistencyCheck_();
             // A null result counts as no problem, so the wizard goes straight on to selection.
             if (consistencyCheckResult_ == null ||
-                consistencyCheckResult_.Action == TemplateComponentConsistencyCheckAction.States_OK)
+                consistencyCheckResult_.Action == TemplateComponentConsistencyCheckAction.Continue)
             {
                 return false;
             }
@@ -325,7 +323,7 @@ namespace Norlarel.Integrations.Common
 
             // The same single-document early exit as in the constructor; the tree is not set up,
             // and the caller goes on to the retain step.
-            if (Selector.AllNodesCount == 1 && rebuildSetting_ == RebuildSetting.NoRebuild && retainSetting_ == RetainSetting.DontRetainFiles)
+            if (Selector.AllNodesCount == 1 && rebuildSetting_ == RebuildSetting.Disabled && retainSetting_ == RetainSetting.Disabled)
             {
                 NumberOfSelectedNodes = 1;
                 EarlyExitAvailable = true;
@@ -779,7 +777,7 @@ namespace Norlarel.Integrations.Common
 
                         // With no rebuild, or nothing to rebuild, the wizard goes straight on to
                         // the retain step.
-                        if ((rebuildSetting_ != RebuildSetting.NoRebuild) && rebuildlist.Count > 0)
+                        if ((rebuildSetting_ != RebuildSetting.Disabled) && rebuildlist.Count > 0)
                         {
                             if (rebuildSetting_ == RebuildSetting.AskForRebuild)
                             {

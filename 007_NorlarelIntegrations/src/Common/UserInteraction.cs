@@ -225,11 +225,11 @@ namespace Norlarel.Integrations.Common
                 if (dialog.UseCustomOpen)
                 {
                     // A recent-file id of zero or less means no recent file was picked, so the
-                    // result falls back to a plain custom open; checkout chooses OpenForEdit over
-                    // Open.
+                    // result falls back to a plain custom open; checkout chooses Checkout over
+                    // Copyout.
                     if (dialog.SelectedRecentFileId > 0)
                         return new CustomOpenResult(CustomOpenMode.RecentFile, dialog.SelectedRecentFileId, 
-                            dialog.SelectedRecentFileDoCheckout ? CustomOpenOperation.OpenForEdit : CustomOpenOperation.Open, dialog.SelectedRecentFileName);
+                            dialog.SelectedRecentFileDoCheckout ? CustomOpenOperation.Checkout : CustomOpenOperation.Copyout, dialog.SelectedRecentFileName);
                     else
                         return new CustomOpenResult(CustomOpenMode.CustomOpen);
                 }

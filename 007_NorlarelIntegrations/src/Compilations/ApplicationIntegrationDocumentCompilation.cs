@@ -160,7 +160,7 @@ namespace Norlarel.Integrations.Compilations
             
             // NoOperation and GetInformation are not operations for this check; SessionData must
             // be non-null here or this throws.
-            if (node.Content.SessionData.Operation != Operation.NoOperation
+            if (node.Content.SessionData.Operation != Operation.None
                 && node.Content.SessionData.Operation != Operation.GetInformation)
             {
                 return true;
@@ -184,7 +184,7 @@ namespace Norlarel.Integrations.Compilations
             }
             recursionGuard.Add(node.Content.FileName);
 
-            if (node.Content.SessionData.Operation != Operation.NoOperation
+            if (node.Content.SessionData.Operation != Operation.None
                 && node.Content.SessionData.Operation != Operation.GetInformation)
             {
                 return true;

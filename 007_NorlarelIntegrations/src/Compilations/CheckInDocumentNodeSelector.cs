@@ -45,7 +45,7 @@ namespace Norlarel.Integrations.Compilations
         /// </summary>
         public virtual bool IsSelectable(ITreeNode<IDocumentInformation> node)
         {
-            return (node.Content.SessionData.ServerStatus == ServerStatus.New) ||
+            return (node.Content.SessionData.ServerStatus == ServerStatus.Unregistered) ||
                    (node.Content.SessionData.ServerStatus == ServerStatus.CheckedOut);
         }
 

@@ -28,7 +28,7 @@ namespace Norlarel.Integrations.Compilations
         /// </summary>
         public virtual bool IsSelectable(ITreeNode<IDocumentInformation> node)
         {            
-            return (node.Content.SessionData.ServerStatus == ServerStatus.CheckedIn &&
+            return (node.Content.SessionData.ServerStatus == ServerStatus.CopiedOut &&
                     String.IsNullOrEmpty(node.Content.SessionData.FileFromServer.CheckedOutByUserName) &&
                     node.Content.SessionData.FileFromServer.CanCallCheckout);
         }

@@ -35,7 +35,7 @@ namespace Norlarel.Integrations.Compilations
         public virtual bool IsSelectable(ITreeNode<IDocumentInformation> node)
         {
             if ((node.Content.SessionData.ServerStatus == ServerStatus.CheckedOut) ||
-                (node.Content.SessionData.ServerStatus == ServerStatus.CheckedIn))
+                (node.Content.SessionData.ServerStatus == ServerStatus.CopiedOut))
             {
                 return ((node.Content.IsLibraryComponent == false) &&
                         (node.Content.DocumentType == TemplateDocumentType.NonTemplate) &&

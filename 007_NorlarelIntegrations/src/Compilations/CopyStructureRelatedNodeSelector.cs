@@ -34,7 +34,7 @@ namespace Norlarel.Integrations.Compilations
         public virtual bool IsSelectable(ITreeNode<IDocumentInformation> node)
         {
             return ((node.Content.SessionData.ServerStatus != ServerStatus.CheckedOut) &&
-                    (node.Content.SessionData.ServerStatus != ServerStatus.CheckedIn));
+                    (node.Content.SessionData.ServerStatus != ServerStatus.CopiedOut));
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Norlarel.Integrations.Compilations
             var data = node.Content.SessionData;
 
             // Select documents that can call get latest version
-            return (data.ServerStatus == ServerStatus.CheckedIn &&
+            return (data.ServerStatus == ServerStatus.CopiedOut &&
                     (data.FileFromServer.CanCallGetLatestVersion || data.FileFromServer.IsOutDated));
         }
 
@@ -89,7 +89,7 @@ namespace Norlarel.Integrations.Compilations
         {
             var data = node.Content.SessionData;
 
-            return (data.ServerStatus == ServerStatus.CheckedIn &&
+            return (data.ServerStatus == ServerStatus.CopiedOut &&
                     data.FileFromServer.IsLatestVersion == false &&
                     data.FileFromServer.LaterSpecificVersionExists &&
                     node.Content.DocumentType == TemplateDocumentType.NonTemplate);

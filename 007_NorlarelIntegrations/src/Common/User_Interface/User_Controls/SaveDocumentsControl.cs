@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using Norlarel.Common.Functions;
 using Norlarel.Common.Resources;
 
 namespace Norlarel.Integrations.Common.User_Interface.User_Controls
