@@ -232,6 +232,31 @@ namespace Norlarel.Tests
         }
 
         [Fact]
+        public void OpenFromTheVaultFetchesTheChosenFileAndItsReferences()
+        {
+            int part = AddDocument("gear.prt", "p", 1);
+            int drawing = AddDocument("gear.drw", "d", 2);
+            _data.Relations.Add(new VaultRelation { TypeId = 3, ParentVersionId = drawing, ChildVersionId = part });
+            var client = LoggedOnClient();
+            var timer = new Timer { Interval = 100, Enabled = true };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Open");
+                if (dialog == null) return;
+                timer.Stop();
+                ((ListBox)dialog.Controls[0]).SelectedIndex = 0;
+                dialog.DialogResult = DialogResult.OK;
+            };
+            NorlarelFileIdentifier[] files;
+            string[] additional;
+
+            Assert.Equal(DialogResult.OK, client.OpenFromNorlarel(null, "Open", new[] { "drw" }, false, false, true, false, out files, out additional));
+            Assert.Equal(drawing, files.Single().VersionId);
+            Assert.Equal(new[] { "gear.drw", "gear.prt" }, additional.Select(Path.GetFileName));
+            Assert.True(additional.All(File.Exists));
+        }
+
+        [Fact]
         public void StatusNameAndMissingIconComeFromTheConfiguration()
         {
             var client = LoggedOnClient();
