@@ -116,8 +116,8 @@ namespace norlarelAPI
             VersionName = 15, LatestVersionName = 16, PropertiesMatrix = 17, Command = 18, Result = 19, UniqueName = 21,
             IsLatestSpecificVersion = 22, LaterSpecificVersionExists = 23, LatestVersionId = 24, LatestVersionRights = 25;
         // Row commands.
-        private const int Register = 0x4, CheckOut = 0x10, CheckIn = 0x20, CopyOut = 0x40, Properties = 0x80, CancelCO = 0x200,
-            GetLatestVersion = 0x800, GetObjectInformation = 0x4000, GetObjectProperties = 0x8000, Commit = 0x20000,
+        private const int Register = 0x4, CheckOut = 0x10, CheckIn = 0x20, CopyOut = 0x40, Properties = 0x80, UpdateOptions = 0x100, CancelCO = 0x200,
+            GetLatestVersion = 0x800, GetObjectInformation = 0x4000, GetObjectProperties = 0x8000, SetProperty = 0x10000, Commit = 0x20000,
             KeepCheckedOut = 0x80000, GetSpecificVersion = 0x200000, UpdateRelations = 0x1000000, IgnoreRow = 0x2000000;
         // Row results.
         private const int OK = 0x1, FileNotFound = 0x2, Registered = 0x2000, UnknownError = 0x4000, ObjectNotFound = 0x10000,
@@ -325,11 +325,13 @@ namespace norlarelAPI
         /// <summary>
         /// Properties sent with a registration, check-in or commit (or with Properties on a checkout)
         /// are stored; for a read-only copy the vault's values win and the row reports them.
+        /// UpdateOptions stores the properties of a checked-out copy and reports them; SetProperty
+        /// reports the vault's values, which win over those sent.
         /// </summary>
         private int UpdateProperties(int r, VaultLocalCopy local, int command, bool registered)
         {
             object[,] incoming = _m[r, PropertiesMatrix] as object[,];
-            bool asked = (command & (Properties | GetObjectProperties)) != 0;
+            bool asked = (command & (Properties | GetObjectProperties | UpdateOptions | SetProperty)) != 0;
             if (incoming == null && !asked)
             {
                 return 0;
@@ -345,13 +347,13 @@ namespace norlarelAPI
                     Value = Convert.ToString(incoming[i, 3], CultureInfo.InvariantCulture)
                 });
             }
-            bool store = registered || (command & (CheckIn | Commit)) != 0 || ((command & Properties) != 0 && local.CheckedOut);
+            bool store = registered || (command & (CheckIn | Commit)) != 0 || ((command & (Properties | UpdateOptions)) != 0 && local.CheckedOut);
             bool changed = false;
             if (store && incoming != null)
             {
                 version.FileProperties = rows;
             }
-            else if (!local.CheckedOut && !store)
+            else if ((!local.CheckedOut || (command & SetProperty) != 0) && !store)
             {
                 foreach (VaultFileProperty stored in version.FileProperties)
                 {
