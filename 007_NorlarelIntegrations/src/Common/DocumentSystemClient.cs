@@ -1136,7 +1136,7 @@ namespace Norlarel.Integrations.Common
             }
             finally
             {
-                this.ApplicationApi.OperationCleanup(Command.GetLatestVersion, CurrentSessionData.Documents);
+                this.ApplicationApi.OperationCleanup(Command.Replace, CurrentSessionData.Documents);
             }
 
             return SelectedCommandResult.Success;
