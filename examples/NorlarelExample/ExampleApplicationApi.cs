@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Norlarel.Client;
 using Norlarel.Compilations;
 using Norlarel.Integrations;
 using Norlarel.Integrations.Common;
@@ -13,7 +14,8 @@ namespace NorlarelExample
 {
     /// <summary>
     /// The CAD host's part of the integration: its documents are plain text files, each listing the
-    /// files it references, one path per line (relative to its own folder or absolute).
+    /// files it references, one path per line (relative to its own folder or absolute), and its
+    /// properties, one line <c>@Category.Name=Value</c> each.
     /// </summary>
     public class ExampleApplicationApi : ApplicationApi
     {
@@ -52,8 +54,18 @@ namespace NorlarelExample
                 return new string[0];
             }
             var folder = Path.GetDirectoryName(fileName);
-            return File.ReadAllLines(fileName).Select(l => l.Trim()).Where(l => l.Length > 0)
+            return File.ReadAllLines(fileName).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("@"))
                 .Select(l => Path.GetFullPath(Path.Combine(folder, l))).ToArray();
+        }
+
+        public static IDocumentProperties ReadProperties(string fileName, IDocumentProperties properties)
+        {
+            foreach (var line in File.Exists(fileName) ? File.ReadAllLines(fileName).Where(l => l.StartsWith("@") && l.Contains('.') && l.Contains('=')) : new string[0])
+            {
+                int dot = line.IndexOf('.'), equals = line.IndexOf('=', dot);
+                properties.Set(line.Substring(1, dot - 1), line.Substring(dot + 1, equals - dot - 1), line.Substring(equals + 1));
+            }
+            return properties;
         }
 
         public override ApplicationIntegrationDocumentCompilation ParseDocuments(ParsingScope parsingScope)
@@ -79,6 +91,7 @@ namespace NorlarelExample
                 if (!nodes.TryGetValue(file, out node))
                 {
                     node = nodes[file] = new TreeNode<IDocumentInformation>(new DocumentInformation(file, topFiles.Contains(file, StringComparer.OrdinalIgnoreCase)));
+                    ReadProperties(file, node.Content.Properties);
                     compilation.AddNode(node);
                     foreach (var reference in recursive ? ReadReferences(file) : new string[0])
                     {
@@ -98,7 +111,8 @@ namespace NorlarelExample
 
         /// <summary>
         /// Saves the document under its updated name; with References in the scope, each reference
-        /// that is a parsed child takes the child's updated name.
+        /// that is a parsed child takes the child's updated name; with Properties, the document's
+        /// properties are written, else those in the file are kept.
         /// </summary>
         public override void UpdateDocument(ITreeNode<IDocumentInformation> document, UpdateScope updateScope)
         {
@@ -106,7 +120,8 @@ namespace NorlarelExample
             var children = (updateScope & UpdateScope.References) != 0 ? document.ChildItems.Select(c => c.Content).ToArray() : new IDocumentInformation[0];
             var references = ReadReferences(info.FileName)
                 .Select(r => children.FirstOrDefault(c => DocumentSystemClient.CompareFilenames(c.FileName, r))?.FileNameOrUpdatedFileName ?? r).ToArray();
-            File.WriteAllLines(info.FileNameOrUpdatedFileName, references);
+            var properties = (updateScope & UpdateScope.Properties) != 0 ? info.Properties : ReadProperties(info.FileName, new DocumentProperties());
+            File.WriteAllLines(info.FileNameOrUpdatedFileName, properties.Categories.SelectMany(c => c.Properties.Select(p => "@" + c.Name + "." + p.Name + "=" + p.ValueAsString)).Concat(references));
             var window = OpenDocuments.IndexOf(OpenDocuments.FirstOrDefault(d => DocumentSystemClient.CompareFilenames(d, info.FileName)));
             if (window >= 0)
             {

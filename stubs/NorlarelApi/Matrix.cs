@@ -325,8 +325,9 @@ namespace norlarelAPI
         /// <summary>
         /// Properties sent with a registration, check-in or commit (or with Properties on a checkout)
         /// are stored; for a read-only copy the vault's values win and the row reports them.
-        /// UpdateOptions stores the properties of a checked-out copy and reports them; SetProperty
-        /// reports the vault's values, which win over those sent.
+        /// UpdateOptions stores the properties of a checked-out copy, with the vault's values of the
+        /// properties it lacks, and reports them; SetProperty reports the vault's values, which win
+        /// over those sent, with the values of fields linked to the file.
         /// </summary>
         private int UpdateProperties(int r, VaultLocalCopy local, int command, bool registered)
         {
@@ -349,6 +350,14 @@ namespace norlarelAPI
             }
             bool store = registered || (command & (CheckIn | Commit)) != 0 || ((command & (Properties | UpdateOptions)) != 0 && local.CheckedOut);
             bool changed = false;
+            if ((command & UpdateOptions) != 0)
+            {
+                foreach (VaultFileProperty stored in version.FileProperties.Where(s => !rows.Any(p => p.Context == s.Context && p.Property == s.Property)))
+                {
+                    rows.Add(new VaultFileProperty { Context = stored.Context, Property = stored.Property, Value = stored.Value });
+                    changed = true;
+                }
+            }
             if (store && incoming != null)
             {
                 version.FileProperties = rows;
@@ -365,8 +374,24 @@ namespace norlarelAPI
                     changed |= row.Value != stored.Value;
                     row.Value = stored.Value;
                 }
+                VaultObjectType type = Vault.Configuration.ObjectTypes.FirstOrDefault(t => t.Id == Vault.ObjectOfVersion(version.Id).TypeId);
+                foreach (VaultLink link in (command & SetProperty) == 0 || type == null ? new List<VaultLink>() : type.Links.Where(l => (l.Direction & 2) != 0).ToList())
+                {
+                    VaultValue field = version.Fields.FirstOrDefault(f => f.Name == link.Field);
+                    VaultFileProperty row = rows.FirstOrDefault(p => p.Context == link.Context && p.Property == link.Property);
+                    if (field == null || (row != null && row.Value == field.Value))
+                    {
+                        continue;
+                    }
+                    if (row == null)
+                    {
+                        rows.Add(row = new VaultFileProperty { Context = link.Context, Property = link.Property });
+                    }
+                    row.Value = field.Value;
+                    changed = true;
+                }
             }
-            _m[r, PropertiesMatrix] = PropertyMatrix(store || incoming != null ? rows : version.FileProperties);
+            _m[r, PropertiesMatrix] = PropertyMatrix(store || incoming != null || (command & SetProperty) != 0 ? rows : version.FileProperties);
             return changed || asked || registered ? PropertyMatrixUpdated : 0;
         }
 

@@ -14,6 +14,7 @@ namespace Norlarel.Integrations.Common
     internal class CopyStructureForm : ModalBaseForm, ICopyStructureView
     {
         private CopyStructureController _controller;
+        private DialogResult _resultBeforeShown;
 
         private System.ComponentModel.IContainer components;
         private WizardNavigationControl wizardNavigationControl1;
@@ -280,10 +281,26 @@ namespace Norlarel.Integrations.Common
         /// <param name="res">The result.</param>
         public void Close(DialogResult res)
         {
+            // Before the form is shown (the controller loads in the constructor), Close would
+            // dispose it under its caller; OnLoad closes it with the result instead.
+            if (!IsHandleCreated)
+            {
+                _resultBeforeShown = res;
+                return;
+            }
             // DialogResult is set before closing so the caller of ShowDialog receives this result
             // rather than the default.
             this.DialogResult = res;
             Close();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (_resultBeforeShown != DialogResult.None)
+            {
+                Close(_resultBeforeShown);
+            }
         }
 
         /// <summary>
