@@ -1091,7 +1091,7 @@ namespace Norlarel.Integrations.Common
                 {
                     // An outdated document cannot be replaced. Nor can one whose parent is checked
                     // out: one checked-out parent and several get different messages.
-                    if (document.Content.SessionData.ServerStatus == ServerStatus.CopiedOut)
+                    if (document.Content.SessionData.ServerStatus == ServerStatus.CopiedOut && !document.Content.SessionData.FileFromServer.IsLatestVersion)
                     {
                         throw new NorlarelInformationException(((SynchronizedResourceManger)(NorlarelFileResourceManager.Get())).GetString("Norlarel.ReplaceUnavailable3", System.IO.Path.GetFileName(document.Content.FileName)));
                     }
@@ -1805,6 +1805,11 @@ namespace Norlarel.Integrations.Common
             {
                 if (node.Content.Properties != null && TemplateProperties.IsTemplateDefinition(node.Content.Properties) && node.ParentCount > 0)
                 {
+                    var parent = node.ParentItems.FirstOrDefault(p => !TemplateProperties.IsTemplateInstance(p.Content.Properties));
+                    if (parent != null)
+                    {
+                        throw new InvalidTemplateHierarcyException(ApplicationApi.FormatMessageOnlyTemplateInstancesMustReferenceFactories(parent.Content.FileName, node.Content.FileName));
+                    }
                 }
             }
         }
@@ -2350,8 +2355,11 @@ namespace Norlarel.Integrations.Common
                 {
                     this.ApplicationApi.OperationCompleted(Command.ImportNewVersion, oldDocuments);
                     // The selected source file is deleted only after the server accepted the new
-                    // version.
-                    DeleteFileIfExists(filenames[0]);
+                    // version, unless the new version was saved over it.
+                    if (!CompareFilenames(filenames[0], tempNewFile))
+                    {
+                        DeleteFileIfExists(filenames[0]);
+                    }
                 }
                 else
                 {
@@ -2384,7 +2392,8 @@ namespace Norlarel.Integrations.Common
 
         private SelectedCommandResult CheckoutAndOpen(ICommandParameters commandParameters)
         {
-            if (CheckOut(commandParameters) == SelectedCommandResult.Success)
+            SelectedCommandResult result = CheckOut(commandParameters);
+            if (result == SelectedCommandResult.Success)
             {
                 var documents = CurrentSessionData.Documents.AllNodes.Select(n => n.Content).Where(doc => doc.SessionData.Operation == Operation.Checkout);
                 foreach (IDocumentInformation document in documents)
@@ -2393,7 +2402,7 @@ namespace Norlarel.Integrations.Common
                 }
             }
 
-            return SelectedCommandResult.Success;
+            return result;
         }
 
         private void SetUserInteractionLevelImpl(UserInteractionLevel value)

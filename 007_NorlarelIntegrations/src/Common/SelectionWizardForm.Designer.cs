@@ -507,6 +507,7 @@ namespace Norlarel.Integrations.Common
             this.checkBoxKeepCheckedOut.TabIndex = 10;
             this.checkBoxKeepCheckedOut.Text = "KCO";
             this.checkBoxKeepCheckedOut.UseVisualStyleBackColor = true;
+            this.checkBoxKeepCheckedOut.CheckedChanged += new System.EventHandler(this.checkBoxKeepCheckedOut_CheckedChanged);
             this.checkBoxKeepCheckedOut.Visible = false;
             // 
             // checkBoxForceNew
@@ -519,6 +520,7 @@ namespace Norlarel.Integrations.Common
             this.checkBoxForceNew.TabIndex = 11;
             this.checkBoxForceNew.Text = "Force New";
             this.checkBoxForceNew.UseVisualStyleBackColor = true;
+            this.checkBoxForceNew.CheckedChanged += new System.EventHandler(this.checkBoxForceNew_CheckedChanged);
             this.checkBoxForceNew.Visible = false;
             // 
             // SelectionWizardForm
