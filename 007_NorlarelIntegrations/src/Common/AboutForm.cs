@@ -32,6 +32,7 @@ namespace Norlarel.Integrations.Common.Forms
             buttonOk_.Text = "OK";
             buttonOk_.DialogResult = DialogResult.OK;
             AcceptButton = buttonOk_;
+            ActiveControl = buttonOk_;
             Controls.AddRange(new Control[] { labelAddin_, textBoxDescription_, buttonOk_ });
         }
 

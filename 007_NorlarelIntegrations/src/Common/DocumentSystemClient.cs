@@ -661,7 +661,7 @@ namespace Norlarel.Integrations.Common
                     CopyStructureDocumentSelector selector = new CopyStructureDocumentSelector(compilation);
 
                     // Copy structure needs at least one selectable node, and every top node must
-                    // already be on the server. A top node with no server file or with status New
+                    // already be on the server. A top node with no server file or with status Unregistered
                     // makes the command unavailable.
                     if (selector.NumberOfSelectableNodes < 1 || selector.TopNodes.Any(n => n.Content.SessionData.FileFromServer == null || n.Content.SessionData.FileFromServer.ServerStatus == ServerStatus.Unregistered))
                     {
@@ -1592,7 +1592,7 @@ namespace Norlarel.Integrations.Common
 
         private SelectedCommandResult CheckinCurrentStructure(CheckinOption checkinOption)
         {
-            // Taken before the server operation, while these documents are still New, writable and
+            // Taken before the server operation, while these documents are still Unregistered, writable and
             // not library components. Their status after the check-in is used further down.
             var checkinDocs = CurrentSessionData.Documents.AllNodes.Where(d => d.Content.SessionData.ServerStatus == ServerStatus.Unregistered && d.Content.IsReadOnly == false && d.Content.IsLibraryComponent == false).ToArray();
 
@@ -1750,7 +1750,7 @@ namespace Norlarel.Integrations.Common
                         progressForm.RefreshParallel();
                     }
 
-                    // Only documents whose status changed from New during the check-in have their
+                    // Only documents whose status changed from Unregistered during the check-in have their
                     // original local files deleted. Deletion errors are ignored.
                     var orginalFiles = checkinDocs.Where(n => n.Content.SessionData.ServerStatus != ServerStatus.Unregistered);
 
