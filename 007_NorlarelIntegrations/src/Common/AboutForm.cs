@@ -32,8 +32,8 @@ namespace Norlarel.Integrations.Common.Forms
             buttonOk_.Text = "OK";
             buttonOk_.DialogResult = DialogResult.OK;
             AcceptButton = buttonOk_;
-            ActiveControl = buttonOk_;
             Controls.AddRange(new Control[] { labelAddin_, textBoxDescription_, buttonOk_ });
+            ActiveControl = buttonOk_;
         }
 
         protected override Size FormMinSize { get { return new Size(400, 300); } }
