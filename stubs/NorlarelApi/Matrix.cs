@@ -278,8 +278,8 @@ namespace norlarelAPI
                 return UnknownError;
             }
             VaultObject obj = Vault.ObjectOfVersion(local.VersionId);
-            VaultVersion version = (command & (GetLatestVersion | GetSpecificVersion)) != 0
-                ? obj.Versions.Last()
+            VaultVersion version = (command & GetLatestVersion) != 0 ? obj.Versions.Last()
+                : (command & GetSpecificVersion) != 0 ? LatestSpecific(obj) ?? Vault.Version(local.VersionId)
                 : obj.Versions.FirstOrDefault(v => v.Id == Int(r, VersionId)) ?? Vault.Version(local.VersionId);
             int result = version.Id == local.VersionId ? OK : OK | VersionIdReplaced;
             _system.PutLocal(version, local.Path, false);
@@ -412,8 +412,9 @@ namespace norlarelAPI
             _m[r, COStatus] = !File.Exists(_system.Store.StoredFile(version)) ? Unregistered : local.CheckedOut ? CheckedOut : Copy;
             _m[r, COToUser] = checkedOutBy == null ? "" : checkedOutBy.Name;
             _m[r, IsLatestVersion] = isLatest;
-            _m[r, IsLatestSpecificVersion] = isLatest;
-            _m[r, LaterSpecificVersionExists] = !isLatest;
+            VaultVersion specific = LatestSpecific(obj);
+            _m[r, IsLatestSpecificVersion] = specific != null && specific.Id == version.Id;
+            _m[r, LaterSpecificVersionExists] = specific != null && specific.Number > version.Number;
             _m[r, VersionName] = version.Number.ToString(CultureInfo.InvariantCulture);
             _m[r, LatestVersionName] = latest.Number.ToString(CultureInfo.InvariantCulture);
             _m[r, LatestVersionId] = latest.Id;
@@ -424,6 +425,13 @@ namespace norlarelAPI
             _m[r, UniqueName] = obj.UniqueName ?? "";
             _m[r, DisplayText] = friendlyName == null || string.IsNullOrEmpty(friendlyName.Value) ? obj.Name : friendlyName.Value;
             return isLatest ? 0 : CanCallGetLatestVersion;
+        }
+
+        /// <summary>The object's latest version in a specific status, null when it has none.</summary>
+        private VaultVersion LatestSpecific(VaultObject obj)
+        {
+            var specific = Vault.Configuration.Statuses.Where(s => s.Specific).Select(s => s.Id).ToList();
+            return obj.Versions.LastOrDefault(v => specific.Count == 0 || specific.Contains(v.StatusId));
         }
 
         /// <summary>Relates the row's version to its parent row's and to its child rows' versions.</summary>

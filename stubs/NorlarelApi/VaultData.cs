@@ -103,6 +103,8 @@ namespace norlarelAPI
         [XmlAttribute] public string Name { get; set; }
         /// <summary>PNG file in the vault's icons folder; empty for none.</summary>
         [XmlAttribute] public string Icon { get; set; }
+        /// <summary>Versions in this status are the specific versions that GetSpecificVersion fetches; with no status marked, every version is.</summary>
+        [XmlAttribute] public bool Specific { get; set; }
     }
 
     public class VaultObjectType
