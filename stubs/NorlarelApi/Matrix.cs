@@ -118,7 +118,7 @@ namespace norlarelAPI
         // Row commands.
         private const int Register = 0x4, CheckOut = 0x10, CheckIn = 0x20, CopyOut = 0x40, Properties = 0x80, UpdateOptions = 0x100, CancelCO = 0x200,
             GetLatestVersion = 0x800, GetObjectInformation = 0x4000, GetObjectProperties = 0x8000, SetProperty = 0x10000, Commit = 0x20000,
-            KeepCheckedOut = 0x80000, GetSpecificVersion = 0x200000, UpdateRelations = 0x1000000, IgnoreRow = 0x2000000;
+            KeepCheckedOut = 0x80000, GetSpecificVersion = 0x200000, UpdateRelations = 0x1000000, IgnoreRow = 0x2000000, OverrideAutoname = 0x40000000;
         // Row results.
         private const int OK = 0x1, FileNotFound = 0x2, Registered = 0x2000, UnknownError = 0x4000, ObjectNotFound = 0x10000,
             CheckInFailure = 0x100000, CheckOutFailure = 0x200000, CancelCheckOutFailure = 0x400000, VersionIdReplaced = 0x800000,
@@ -236,6 +236,10 @@ namespace norlarelAPI
                 return UnknownError;
             }
             string name = string.IsNullOrEmpty(Text(r, Name)) ? Path.GetFileNameWithoutExtension(path) : Text(r, Name);
+            if (!string.IsNullOrEmpty(type.AutoName) && (Int(r, Command) & OverrideAutoname) == 0)
+            {
+                name = string.Format(CultureInfo.InvariantCulture, type.AutoName, Vault.Objects.Count(o => o.TypeId == type.Id) + 1);
+            }
             string uniqueName = string.IsNullOrEmpty(Text(r, UniqueName)) ? null : Text(r, UniqueName);
             VaultVersion version = _system.Register(type, name, uniqueName, path);
             local = new VaultLocalCopy { Path = Path.GetFullPath(path), VersionId = version.Id, UserId = User, CheckedOut = true };

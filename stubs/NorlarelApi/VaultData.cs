@@ -113,6 +113,8 @@ namespace norlarelAPI
         [XmlAttribute] public string Name { get; set; }
         /// <summary>File extensions without dot, separated by ';'.</summary>
         [XmlAttribute] public string Extensions { get; set; }
+        /// <summary>Name format of the type's new objects, {0} their number within the type (e.g. P-{0:0000}); empty: the file's name.</summary>
+        [XmlAttribute] public string AutoName { get; set; }
         [XmlElement("Field")] public List<VaultField> Fields { get; set; } = new List<VaultField>();
         [XmlElement("Link")] public List<VaultLink> Links { get; set; } = new List<VaultLink>();
     }

@@ -125,8 +125,9 @@ namespace NorlarelExample.Tests
         private static VaultLocalCopy Local(VaultData data, string path) => data.LocalCopies.Single(l => l.Path == path);
 
         [Fact]
-        public void RegisterPutsTheStructureIntoTheVaultAndRenamesItIntoTheCheckoutFolder()
+        public void RegisterPutsTheStructureIntoTheVaultAndRenamesItAsTheVaultNamesIt()
         {
+            _data.Configuration.ObjectTypes[0].AutoName = "P-{0:000}";
             File.WriteAllLines(Path.Combine(_work, "top.asm"), new[] { "a.prt", "b.prt" });
             File.WriteAllText(Path.Combine(_work, "a.prt"), "");
             File.WriteAllText(Path.Combine(_work, "b.prt"), "");
@@ -135,13 +136,13 @@ namespace NorlarelExample.Tests
             Assert.Equal(SelectedCommandResult.Success, Execute(Command.Register, api));
 
             var vault = VaultData.Load(_vault);
-            Assert.Equal(new[] { "a", "b", "top" }, vault.Objects.Select(o => o.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "P-001", "P-002", "top" }, vault.Objects.Select(o => o.Name).OrderBy(n => n));
             Assert.All(vault.Objects, o => Assert.Equal(1, o.CheckedOutBy));
             Assert.Equal(new[] { Co("top.asm") }, api.OpenDocuments);
-            Assert.Equal(new[] { Co("a.prt"), Co("b.prt") }, File.ReadAllLines(Co("top.asm")));
+            Assert.Equal(new[] { Co("P-001.prt"), Co("P-002.prt") }, File.ReadAllLines(Co("top.asm")).Where(l => !l.StartsWith("@")));
             int top = Object(vault, "top").Versions[0].Id;
             Assert.Equal(2, vault.Relations.Count(r => r.ParentVersionId == top));
-            Assert.False(new FileInfo(Co("a.prt")).IsReadOnly);
+            Assert.False(new FileInfo(Co("P-001.prt")).IsReadOnly);
         }
 
         [Fact]
