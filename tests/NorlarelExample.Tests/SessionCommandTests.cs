@@ -202,6 +202,7 @@ namespace NorlarelExample.Tests
             Assert.Contains("System: Vault", shown);
             Assert.Contains("User: Ann Smith", shown);
             Assert.Contains("Checkout folder: " + _checkout, shown);
+            Assert.Contains("Installation folder: " + _vault, shown);
         }
 
         [Fact]
