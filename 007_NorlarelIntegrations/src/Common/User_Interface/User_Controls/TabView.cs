@@ -10,6 +10,14 @@ namespace Norlarel.Integrations.Common.User_Interface.User_Controls
 
         }
 
+        /// <summary>
+        /// Where no TCM_ADJUSTRECT is sent (Mono), the pages fill the control and so cover the tab strip.
+        /// </summary>
+        public override System.Drawing.Rectangle DisplayRectangle
+        {
+            get { return DesignMode ? base.DisplayRectangle : new System.Drawing.Rectangle(0, 0, Width, Height); }
+        }
+
         private const int TCM_ADJUSTRECT = 0x1328;
         protected override void WndProc(ref Message m)
         {
