@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Norlarel.Common.Resources;
 using Norlarel.Integrations;
 using Norlarel.Integrations.Clients;
 using Norlarel.Integrations.Common;
@@ -13,13 +12,8 @@ using Xunit;
 namespace NorlarelExample.Tests
 {
     /// <summary>Properties, UpdateLinks and CopyStructure through WelvaNex, the example host and the vault stand-in.</summary>
-    public class PropertiesAndCopyStructureTests : IDisposable
+    public class PropertiesAndCopyStructureTests : VaultTestBase
     {
-        private readonly string _vault = Path.Combine(Path.GetTempPath(), "norlarel-i7-" + Guid.NewGuid().ToString("N"));
-        private readonly string _checkout;
-        private readonly VaultData _data = new VaultData();
-        private readonly Form _owner = new Form();
-        private WelvaNex _client;
 
         /// <summary>The host's save question, cancelled by the user.</summary>
         private class CancellingApi : ExampleApplicationApi
@@ -34,11 +28,6 @@ namespace NorlarelExample.Tests
 
         public PropertiesAndCopyStructureTests()
         {
-            _checkout = Path.Combine(_vault, "checkout");
-            Directory.CreateDirectory(_checkout);
-            IntPtr handle = _owner.Handle;
-            Environment.SetEnvironmentVariable(VaultData.FolderVariable, _vault);
-            NorlarelFileResourceManager.Initialize(AppDomain.CurrentDomain.BaseDirectory, "Norlarel.Integrations");
             _data.Systems.Add(new VaultSystem { Name = "Vault", AutoLoginUserId = 1 });
             _data.Users.Add(new VaultUser { Id = _data.NewId(), Name = "Ann", LoginName = "ann", Password = "secret", CheckOutFolder = _checkout });
             _data.Configuration.Statuses.Add(new VaultStatus { Id = 7, Name = "In work" });
@@ -52,39 +41,14 @@ namespace NorlarelExample.Tests
             _data.Configuration.RelationTypes.Add(new VaultRelationType { Id = 6, Name = "Shows", ParentTypeId = 4, ChildTypeIds = "3" });
         }
 
-        public void Dispose()
-        {
-            _client?.Dispose();
-            _owner.Dispose();
-        }
-
-        /// <summary>A document in the vault and in the checkout folder, checked out or copied out; returns its version.</summary>
-        private VaultVersion Add(string fileName, int type, bool checkedOut, params string[] lines)
-        {
-            var version = new VaultVersion { Id = _data.NewId(), Number = 1, FileName = fileName, StatusId = 7 };
-            var obj = new VaultObject { ObjectId = _data.NewId(), TypeId = type, Name = Path.GetFileNameWithoutExtension(fileName), CheckedOutBy = checkedOut ? 1 : 0 };
-            obj.Versions.Add(version);
-            _data.Objects.Add(obj);
-            string stored = Path.Combine(_vault, "files", version.Id.ToString(), fileName), local = Path.Combine(_checkout, fileName);
-            Directory.CreateDirectory(Path.GetDirectoryName(stored));
-            File.WriteAllLines(stored, lines);
-            File.WriteAllLines(local, lines);
-            File.SetAttributes(local, checkedOut ? FileAttributes.Normal : FileAttributes.ReadOnly);
-            _data.LocalCopies.Add(new VaultLocalCopy { Path = local, VersionId = version.Id, UserId = 1, CheckedOut = checkedOut });
-            return version;
-        }
-
         private SelectedCommandResult Execute(Command command, ApplicationApi api)
         {
-            _data.Save(_vault);
-            _client = new WelvaNex(1);
-            _client.Initialize(api);
-            return _client.Execute(command);
+            return Start(api).Execute(command);
         }
 
         private string[] Lines(string fileName)
         {
-            return File.ReadAllLines(Path.Combine(_checkout, fileName));
+            return File.ReadAllLines(Co(fileName));
         }
 
         private VaultVersion Stored(string fileName)
@@ -95,9 +59,9 @@ namespace NorlarelExample.Tests
         [Fact]
         public void PropertiesBringTheVaultsPropertiesIntoTheDocumentAndItsOwnIntoTheVault()
         {
-            Add("gear.prt", 2, true, "@Summary.Part=P-7").FileProperties.Add(new VaultFileProperty { Context = "Summary", Property = "Title", Value = "Gear" });
+            Add("gear.prt", 2, true, "@Summary.Part=P-7").Versions[0].FileProperties.Add(new VaultFileProperty { Context = "Summary", Property = "Title", Value = "Gear" });
 
-            Assert.Equal(SelectedCommandResult.Success, Execute(Command.Properties, new ExampleApplicationApi(_owner, new[] { Path.Combine(_checkout, "gear.prt") })));
+            Assert.Equal(SelectedCommandResult.Success, Execute(Command.Properties, new ExampleApplicationApi(_owner, new[] { Co("gear.prt") })));
 
             Assert.Equal(new[] { "@Summary.Part=P-7", "@Summary.Title=Gear" }, Lines("gear.prt"));
             Assert.Equal(new[] { "Part=P-7", "Title=Gear" }, Stored("gear.prt").FileProperties.Select(p => p.Property + "=" + p.Value).OrderBy(p => p));
@@ -106,11 +70,11 @@ namespace NorlarelExample.Tests
         [Fact]
         public void UpdateLinksWritesTheVaultsValuesAndLinkedFieldsIntoTheDocument()
         {
-            var gear = Add("gear.prt", 2, true, "@Summary.Part=P-7", "@Summary.Title=Old");
+            var gear = Add("gear.prt", 2, true, "@Summary.Part=P-7", "@Summary.Title=Old").Versions[0];
             gear.FileProperties.Add(new VaultFileProperty { Context = "Summary", Property = "Title", Value = "Gear" });
             gear.Fields.Add(new VaultValue { Name = "Number", Value = "N-42" });
 
-            Assert.Equal(SelectedCommandResult.Success, Execute(Command.UpdateLinks, new ExampleApplicationApi(_owner, new[] { Path.Combine(_checkout, "gear.prt") })));
+            Assert.Equal(SelectedCommandResult.Success, Execute(Command.UpdateLinks, new ExampleApplicationApi(_owner, new[] { Co("gear.prt") })));
 
             Assert.Equal(new[] { "@Summary.Part=N-42", "@Summary.Title=Gear" }, Lines("gear.prt"));
         }
@@ -118,35 +82,35 @@ namespace NorlarelExample.Tests
         [Fact]
         public void CopyStructureCopiesTheStructureWithTheChosenDrawingAndChecksItIn()
         {
-            var top = Add("top.asm", 3, false, "@Summary.Title=Top", "gear.prt");
-            var gear = Add("gear.prt", 2, false);
-            var drawing = Add("top.drw", 4, false, "top.asm");
+            var top = Add("top.asm", 3, false, "@Summary.Title=Top", "gear.prt").Versions[0];
+            var gear = Add("gear.prt", 2, false).Versions[0];
+            var drawing = Add("top.drw", 4, false, "top.asm").Versions[0];
             _data.Relations.Add(new VaultRelation { TypeId = 5, ParentVersionId = top.Id, ChildVersionId = gear.Id });
             _data.Relations.Add(new VaultRelation { TypeId = 6, ParentVersionId = drawing.Id, ChildVersionId = top.Id });
-            var api = new ExampleApplicationApi(_owner, new[] { Path.Combine(_checkout, "top.asm") });
+            var api = new ExampleApplicationApi(_owner, new[] { Co("top.asm") });
             int step = 0;
             var timer = new Timer { Interval = 200, Enabled = true };
             timer.Tick += (s, e) =>
             {
                 Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "CopyStructureForm" && f.Visible);
                 if (form == null) return;
-                var tree = form.Controls.Find("compilationSelectorTreeRelated", true)[0].Controls.OfType<TreeView>().Single();
+                var tree = Find<Control>(form, "compilationSelectorTreeRelated").Controls.OfType<TreeView>().Single();
                 if (step++ == 1)
                 {
                     // The related drawing of the copied assembly is chosen too: space on its node.
                     tree.SelectedNode = tree.Nodes[0].Nodes[0];
-                    typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { new KeyEventArgs(Keys.Space) });
+                    Press(tree, Keys.Space);
                     return;
                 }
-                ((Button)form.Controls.Find("buttonOk", true)[0]).PerformClick();
+                Find<Button>(form, "buttonOk").PerformClick();
             };
 
             var result = Execute(Command.CopyStructure, api);
             timer.Dispose();
 
             Assert.Equal(SelectedCommandResult.Success, result);
-            Assert.Equal(new[] { "@Summary.Title=Top", Path.Combine(_checkout, "gear.prt") }, Lines("Copy_top.asm"));
-            Assert.Equal(new[] { Path.Combine(_checkout, "Copy_top.asm") }, Lines("Copy_top.drw"));
+            Assert.Equal(new[] { "@Summary.Title=Top", Co("gear.prt") }, Lines("Copy_top.asm"));
+            Assert.Equal(new[] { Co("Copy_top.asm") }, Lines("Copy_top.drw"));
             Assert.Equal(new[] { "Copy_top.drw", "Copy_top.asm" }, api.OpenDocuments.Select(Path.GetFileName));
             var vault = VaultData.Load(_vault);
             int copy = Stored("Copy_top.asm").Id, copiedDrawing = Stored("Copy_top.drw").Id;
@@ -170,7 +134,7 @@ namespace NorlarelExample.Tests
                 }
             };
 
-            var result = Execute(Command.CopyStructure, new CancellingApi(_owner, Path.Combine(_checkout, "top.asm")));
+            var result = Execute(Command.CopyStructure, new CancellingApi(_owner, Co("top.asm")));
             timer.Dispose();
 
             // The wizard closes before it is shown; a cancelled wizard ends the command as Success.

@@ -5,15 +5,11 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Norlarel.Common.Resources;
 using Norlarel.Integrations;
 using Norlarel.Integrations.Clients;
 using Norlarel.Integrations.Common;
 using norlarelAPI;
 using Xunit;
-
-// The tests share the vault setting and the resource texts of the process.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace NorlarelExample.Tests
 {
@@ -22,54 +18,29 @@ namespace NorlarelExample.Tests
     /// holds frame.asm (Released, copied out to the checkout folder), which references bolt.prt
     /// (not in the vault).
     /// </summary>
-    public class SessionCommandTests : IDisposable
+    public class SessionCommandTests : VaultTestBase
     {
-        private readonly string _vault = Path.Combine(Path.GetTempPath(), "norlarel-i5-" + Guid.NewGuid().ToString("N"));
-        private readonly string _checkout, _frame;
-        private readonly VaultData _data = new VaultData();
-        private readonly Form _owner = new Form();
+        private readonly string _frame;
         private ExampleApplicationApi _api;
-        private WelvaNex _client;
 
         public SessionCommandTests()
         {
-            _checkout = Path.Combine(_vault, "checkout");
-            _frame = Path.Combine(_checkout, "frame.asm");
-            Directory.CreateDirectory(_checkout);
-            IntPtr handle = _owner.Handle;
-            Environment.SetEnvironmentVariable(VaultData.FolderVariable, _vault);
+            _frame = Co("frame.asm");
             Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/explorer")) + ":" + Environment.GetEnvironmentVariable("PATH"));
-            NorlarelFileResourceManager.Initialize(AppDomain.CurrentDomain.BaseDirectory, "Norlarel.Integrations");
             _data.Systems.Add(new VaultSystem { Name = "Vault" });
             _data.Users.Add(new VaultUser { Id = _data.NewId(), Name = "Ann Smith", LoginName = "ann", Password = "secret", CheckOutFolder = _checkout });
             _data.Configuration.Statuses.Add(new VaultStatus { Id = 7, Name = "Released" });
             _data.Configuration.ObjectTypes.Add(new VaultObjectType { Id = 2, Name = "Assembly", Extensions = "asm" });
-            var frame = new VaultObject { ObjectId = _data.NewId(), TypeId = 2, Name = "frame" };
-            frame.Versions.Add(new VaultVersion { Id = _data.NewId(), Number = 1, FileName = "frame.asm", StatusId = 7 });
-            _data.Objects.Add(frame);
-            Directory.CreateDirectory(Path.Combine(_vault, "files", frame.Versions[0].Id.ToString()));
-            File.WriteAllText(Path.Combine(_vault, "files", frame.Versions[0].Id.ToString(), "frame.asm"), "bolt.prt\n");
-            File.WriteAllText(_frame, "bolt.prt\n");
-            File.WriteAllText(Path.Combine(_checkout, "bolt.prt"), "");
-            File.SetAttributes(_frame, FileAttributes.ReadOnly);
-            _data.LocalCopies.Add(new VaultLocalCopy { Path = _frame, VersionId = frame.Versions[0].Id, UserId = 1 });
-        }
-
-        public void Dispose()
-        {
-            _client?.Dispose();
-            _owner.Dispose();
+            Add("frame.asm", 2, false, "bolt.prt");
+            File.WriteAllText(Co("bolt.prt"), "");
         }
 
         /// <summary>A client as the add-in makes it, logged on through the vault's remembered user or not.</summary>
         private WelvaNex Client(bool loggedOn, params string[] documents)
         {
             _data.Systems[0].AutoLoginUserId = loggedOn ? 1 : 0;
-            _data.Save(_vault);
             _api = new ExampleApplicationApi(_owner, documents);
-            _client = new WelvaNex(1);
-            _client.Initialize(_api);
-            return _client;
+            return Start(_api);
         }
 
         /// <summary>
@@ -98,22 +69,6 @@ namespace NorlarelExample.Tests
                 }
             };
             timer.Start();
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).First();
-        }
-
-        /// <summary>Enter on the library's own buttons (OfficeButton, RecentFileControl) acts as a click.</summary>
-        private static void PressEnter(Control control)
-        {
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(Keys.Enter) });
         }
 
         /// <summary>Waits for the explorer.exe stand-in started with the argument, ends it and returns its command line.</summary>
@@ -257,14 +212,14 @@ namespace NorlarelExample.Tests
                     All(vault).OfType<ListBox>().Single().SelectedItem = "frame.asm (1)";
                     All(vault).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
                 });
-                PressEnter(All(form).OfType<OfficeButton>().Single(b => b.ButtonText == "Open from vault"));
+                Press(All(form).OfType<OfficeButton>().Single(b => b.ButtonText == "Open from vault"), Keys.Enter);
             });
 
             Assert.Equal(SelectedCommandResult.Success, client.Execute(Command.Open));
             Assert.Equal(new[] { _frame }, _api.OpenDocuments);
 
             _api.CloseDocument(_frame);
-            Answer("FileOpenDialog", form => PressEnter(All(form).OfType<RecentFileControl>().Single(r => r.FileName == "frame.asm")));
+            Answer("FileOpenDialog", form => Press(All(form).OfType<RecentFileControl>().Single(r => r.FileName == "frame.asm"), Keys.Enter));
             Assert.Equal(SelectedCommandResult.Success, client.Execute(Command.Open));
             Assert.Equal(new[] { _frame }, _api.OpenDocuments);
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Norlarel.Common.Resources;
 using Norlarel.Integrations;
 using Norlarel.Integrations.Clients;
 using Norlarel.Integrations.Common;
@@ -13,24 +12,15 @@ using Xunit;
 namespace NorlarelExample.Tests
 {
     /// <summary>The versioning commands through WelvaNex, the example host and the vault stand-in; top.asm references a.prt and b.prt.</summary>
-    public class VersioningCommandTests : IDisposable
+    public class VersioningCommandTests : VaultTestBase
     {
-        private readonly string _vault = Path.Combine(Path.GetTempPath(), "norlarel-i6-" + Guid.NewGuid().ToString("N"));
-        private readonly string _checkout, _work;
-        private readonly VaultData _data = new VaultData();
-        private readonly Form _owner = new Form();
+        private readonly string _work;
         private readonly List<string> _shown = new List<string>();
-        private WelvaNex _client;
 
         public VersioningCommandTests()
         {
-            _checkout = Path.Combine(_vault, "checkout");
             _work = Path.Combine(_vault, "work");
-            Directory.CreateDirectory(_checkout);
             Directory.CreateDirectory(_work);
-            IntPtr handle = _owner.Handle;
-            Environment.SetEnvironmentVariable(VaultData.FolderVariable, _vault);
-            NorlarelFileResourceManager.Initialize(AppDomain.CurrentDomain.BaseDirectory, "Norlarel.Integrations");
             _data.NextId = 10;
             _data.Systems.Add(new VaultSystem { Name = "Vault", AutoLoginUserId = 1 });
             _data.Users.Add(new VaultUser { Id = 1, Name = "Ann", LoginName = "ann", Password = "a", CheckOutFolder = _checkout });
@@ -41,34 +31,8 @@ namespace NorlarelExample.Tests
             _data.Configuration.RelationTypes.Add(new VaultRelationType { Id = 5, Name = "Uses", ParentTypeId = 3, ChildTypeIds = "2" });
         }
 
-        public void Dispose()
-        {
-            _client?.Dispose();
-            _owner.Dispose();
-        }
-
-        private string Co(string fileName) => Path.Combine(_checkout, fileName);
-
-        /// <summary>A vault document whose version 1 is in the checkout folder, checked out to Ann or copied out.</summary>
-        private VaultObject Add(string fileName, bool checkedOut, params string[] lines)
-        {
-            var obj = new VaultObject { ObjectId = _data.NewId(), TypeId = fileName.EndsWith(".asm") ? 3 : 2, Name = Path.GetFileNameWithoutExtension(fileName), CheckedOutBy = checkedOut ? 1 : 0 };
-            _data.Objects.Add(obj);
-            File.WriteAllLines(Co(fileName), lines);
-            File.SetAttributes(Co(fileName), checkedOut ? FileAttributes.Normal : FileAttributes.ReadOnly);
-            _data.LocalCopies.Add(new VaultLocalCopy { Path = Co(fileName), VersionId = AddVersion(obj, 7, lines).Id, UserId = 1, CheckedOut = checkedOut });
-            return obj;
-        }
-
-        private VaultVersion AddVersion(VaultObject obj, int status, params string[] lines)
-        {
-            var version = new VaultVersion { Id = _data.NewId(), Number = obj.Versions.Count + 1, FileName = obj.Name + (obj.TypeId == 3 ? ".asm" : ".prt"), StatusId = status };
-            obj.Versions.Add(version);
-            string stored = Path.Combine(_vault, "files", version.Id.ToString(), version.FileName);
-            Directory.CreateDirectory(Path.GetDirectoryName(stored));
-            File.WriteAllLines(stored, lines);
-            return version;
-        }
+        /// <summary>A vault document (Assembly for .asm, else Part) whose version 1 is in the checkout folder, checked out to Ann or copied out.</summary>
+        private VaultObject Add(string fileName, bool checkedOut, params string[] lines) => Add(fileName, fileName.EndsWith(".asm") ? 3 : 2, checkedOut, lines);
 
         /// <summary>top.asm referencing a.prt and b.prt, all in the vault; returns top.asm's local path.</summary>
         private string Structure(bool checkedOut)
@@ -88,7 +52,6 @@ namespace NorlarelExample.Tests
         /// </summary>
         private SelectedCommandResult Execute(Command command, ExampleApplicationApi api, string button = "buttonOk", string pick = null, Action<WelvaNex> prepare = null)
         {
-            _data.Save(_vault);
             using (var timer = new Timer { Interval = 100, Enabled = true })
             {
                 timer.Tick += (s, e) =>
@@ -96,7 +59,7 @@ namespace NorlarelExample.Tests
                     foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != _owner).ToArray())
                     {
                         _shown.Add(form.Name);
-                        var controls = Descendants(form).ToList();
+                        var controls = All(form).ToList();
                         var list = controls.OfType<ListBox>().FirstOrDefault();
                         if (list != null && pick != null)
                         {
@@ -106,19 +69,13 @@ namespace NorlarelExample.Tests
                         (buttons.FirstOrDefault(b => b.Name == button || b.Text.Replace("&", "") == button) ?? buttons.FirstOrDefault(b => b.DialogResult == DialogResult.OK))?.PerformClick();
                     }
                 };
-                _client = new WelvaNex(1);
-                _client.Initialize(api);
-                prepare?.Invoke(_client);
-                return _client.Execute(command);
+                var client = Start(api);
+                prepare?.Invoke(client);
+                return client.Execute(command);
             }
         }
 
         private ExampleApplicationApi Api(params string[] documents) => new ExampleApplicationApi(_owner, documents);
-
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-        }
 
         private static VaultObject Object(VaultData data, string name) => data.Objects.Single(o => o.Name == name);
 
@@ -227,7 +184,7 @@ namespace NorlarelExample.Tests
         public void GetLatestVersionFetchesTheNewerVersionOfAReference()
         {
             string top = Structure(false);
-            var latest = AddVersion(_data.Objects[0], 7, "@V.N=2");
+            var latest = AddVersion(_data.Objects[0], "a.prt", 7, "@V.N=2");
 
             Assert.Equal(SelectedCommandResult.Success, Execute(Command.GetLatestVersion, Api(top)));
 
@@ -241,8 +198,8 @@ namespace NorlarelExample.Tests
         {
             _data.Configuration.Statuses.Add(new VaultStatus { Id = 8, Name = "Released", Specific = true });
             var a = Add("a.prt", false, "@V.N=1");
-            var released = AddVersion(a, 8, "@V.N=2");
-            AddVersion(a, 7, "@V.N=3");
+            var released = AddVersion(a, "a.prt", 8, "@V.N=2");
+            AddVersion(a, "a.prt", 7, "@V.N=3");
 
             Assert.Equal(SelectedCommandResult.Success, Execute(Command.GetSpecificVersion, Api(Co("a.prt"))));
 
