@@ -16,7 +16,7 @@ namespace Norlarel.Integrations.Common
         /// of SHGFI_SMALLICON instead.
         /// </summary>
         [Flags]
-        private enum FileInfoFlags
+        internal enum FileInfoFlags
         {
             SHGFI_ICON = 0x000000100,     // get icon
             SHGFI_DISPLAYNAME = 0x000000200,     // get display name
@@ -43,7 +43,7 @@ namespace Norlarel.Integrations.Common
         /// character buffers, and a mismatch garbles the returned strings.
         /// </summary>
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private struct SHFILEINFO
+        internal struct SHFILEINFO
         {
             public IntPtr hIcon;
             public int iIcon;
@@ -61,14 +61,14 @@ namespace Norlarel.Integrations.Common
         /// which matches the Unicode SHFILEINFO.
         /// </summary>
         [DllImport("shell32.dll", EntryPoint = "SHGetFileInfo", SetLastError = true, CharSet = CharSet.Unicode)]
-        private static extern uint SHGetFileInfo(string pszPath, int dwFileAttributes,
+        internal static extern uint SHGetFileInfo(string pszPath, int dwFileAttributes,
             out SHFILEINFO psfi, int cbFileInfo, FileInfoFlags uFlags);
 
         [DllImport("shell32.dll", SetLastError = true)]
         private static extern IntPtr ExtractIcon(int hInst, string lpszExeFileName, int nIconIndex);
 
         [DllImport("user32.dll", SetLastError = true)]
-        private static extern bool DestroyIcon(IntPtr hIcon);
+        internal static extern bool DestroyIcon(IntPtr hIcon);
 
         #endregion
 
