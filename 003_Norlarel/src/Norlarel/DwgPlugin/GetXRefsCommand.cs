@@ -63,66 +63,76 @@ namespace Norlarel.DwgPlugin
                 }
             }
             IAcadDocument theDoc = application.Documents.Open(filePath, false, "");
-            List<IOdaBlock> blocks = GetBlocks(theDoc);
-
-            if (blocks.Count == 0)
+            try
             {
-                theDoc.Close(false, System.Type.Missing);
-                theDoc = null;
-                return;
-            }
+                List<IOdaBlock> blocks = GetBlocks(theDoc);
 
-            // With a single XRef block there is nothing to tell apart, so the detach probe below
-            // is skipped.
-            if (blocks.Count == 1)
-            {
-                HandleXRefBlock(application, blocks[0], parent);
-                theDoc.Close(false, System.Type.Missing);
-                theDoc = null;
-                return;
-            }
-
-            // For each distinct file name, one block is detached to test the result. If a block
-            // with that name still shows up afterwards, the name is recorded in blocksHandled and
-            // its blocks are skipped below.
-            var blocksHandled = new HashSet<string>();
-            var blockNames = blocks.Select(blk => GetFileName(blk)).ToList();
-            foreach (var name in blockNames)
-            {
-                if (blocksHandled.Contains(name))
-                    continue;
-
-                foreach (var blkToDetach in blocks)
+                if (blocks.Count == 0)
                 {
-                    if (GetFileName(blkToDetach) != name)
-                    {
+                    theDoc.Close(false, System.Type.Missing);
+                    theDoc = null;
+                    return;
+                }
+
+                // With a single XRef block there is nothing to tell apart, so the detach probe below
+                // is skipped.
+                if (blocks.Count == 1)
+                {
+                    HandleXRefBlock(application, blocks[0], parent);
+                    theDoc.Close(false, System.Type.Missing);
+                    theDoc = null;
+                    return;
+                }
+
+                // For each distinct file name, one block is detached to test the result. If a block
+                // with that name still shows up afterwards, the name is recorded in blocksHandled and
+                // its blocks are skipped below.
+                var blocksHandled = new HashSet<string>();
+                var blockNames = blocks.Select(blk => GetFileName(blk)).ToList();
+                foreach (var name in blockNames)
+                {
+                    if (blocksHandled.Contains(name))
                         continue;
-                    }
-                    blkToDetach.Detach();
-                    var newBlockNames = GetBlocks(theDoc).Select(blk => GetFileName(blk)).ToList();
-                    if (newBlockNames.Contains(name))
+
+                    foreach (var blkToDetach in blocks)
                     {
-                        blocksHandled.Add(name);
+                        if (GetFileName(blkToDetach) != name)
+                        {
+                            continue;
+                        }
+                        blkToDetach.Detach();
+                        var newBlockNames = GetBlocks(theDoc).Select(blk => GetFileName(blk)).ToList();
+                        if (newBlockNames.Contains(name))
+                        {
+                            blocksHandled.Add(name);
+                        }
+                        break;
                     }
-                    break;
+                    // The document is reopened without saving, so each probe starts from the drawing
+                    // as it is on disk.
+                    theDoc.Close(false, System.Type.Missing);
+                    theDoc = null;
+                    theDoc = application.Documents.Open(filePath, false, "");
+                    blocks = GetBlocks(theDoc);
                 }
-                // The document is reopened without saving, so each probe starts from the drawing
-                // as it is on disk.
-                theDoc.Close(false, System.Type.Missing);
-                theDoc = application.Documents.Open(filePath, false, "");
-                blocks = GetBlocks(theDoc);
-            }
 
-            foreach (var block in blocks)
-            {
-                if (blocksHandled.Contains(GetFileName(block)) != true)
+                foreach (var block in blocks)
                 {
-                    HandleXRefBlock(application, block, parent);
+                    if (blocksHandled.Contains(GetFileName(block)) != true)
+                    {
+                        HandleXRefBlock(application, block, parent);
+                    }
                 }
-            }
 
-            theDoc.Close(false, System.Type.Missing);
-            theDoc = null;
+                theDoc.Close(false, System.Type.Missing);
+                theDoc = null;
+            }
+            catch
+            {
+                // On any failure the open drawing is closed without saving before the error is passed on.
+                theDoc?.Close(false, System.Type.Missing);
+                throw;
+            }
         }
 
         private void HandleXRefBlock(AcadApplication application, IOdaBlock odaBlock, DWGReference parent)

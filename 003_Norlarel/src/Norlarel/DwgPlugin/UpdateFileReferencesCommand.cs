@@ -37,25 +37,34 @@ namespace Norlarel.DwgPlugin
             Logger.Log($"UpdateFileReferencesCommand.Execute(sourceFile: {sourceFile}, oldFilename: {oldFilename}, newFilename: {newFilename}) - Open file {filePath}{Environment.NewLine}");
             // Opens the drawing for editing; a failure here throws before anything is closed.
             IAcadDocument theDoc = application.Application.Documents.Open(filePath, false, "");
-            foreach (IAcadBlock block in theDoc.Database.Blocks)
+            try
             {
-                if (block.IsXRef)
+                foreach (IAcadBlock block in theDoc.Database.Blocks)
                 {
-                    var xRefFileName = System.IO.Path.GetFileName(block.Path);
-                    // Matching uses file names only, ignoring case, so "C:\x\Part.DWG" matches an
-                    // XRef path ending in "part.dwg".
-                    oldFilename = System.IO.Path.GetFileName(oldFilename);
-                    Logger.Log($"UpdateFileReferencesCommand.Execute(sourceFile: {sourceFile}, oldFilename: {oldFilename}, newFilename: {newFilename}) - Found XRef: {xRefFileName}{Environment.NewLine}");
-                    if (xRefFileName.ToLowerInvariant() == oldFilename.ToLowerInvariant())
+                    if (block.IsXRef)
                     {
-                        // Always writes a path relative to the parent drawing, which assumes the
-                        // renamed file sits in the same folder.
-                        block.Path = $".{Path.DirectorySeparatorChar}{System.IO.Path.GetFileName(newFilename)}";
-                        block.Name = RemoveInvalidCharacters(System.IO.Path.GetFileNameWithoutExtension(newFilename));
-                        Logger.Log($"UpdateFileReferencesCommand.Execute(sourceFile: {sourceFile}, oldFilename: {oldFilename}, newFilename: {newFilename}) - New XRef.Path: {block.Path}, XRef.Name: {block.Name}{Environment.NewLine}");
-                        changed = true;
+                        var xRefFileName = System.IO.Path.GetFileName(block.Path);
+                        // Matching uses file names only, ignoring case, so "C:\x\Part.DWG" matches an
+                        // XRef path ending in "part.dwg".
+                        oldFilename = System.IO.Path.GetFileName(oldFilename);
+                        Logger.Log($"UpdateFileReferencesCommand.Execute(sourceFile: {sourceFile}, oldFilename: {oldFilename}, newFilename: {newFilename}) - Found XRef: {xRefFileName}{Environment.NewLine}");
+                        if (xRefFileName.ToLowerInvariant() == oldFilename.ToLowerInvariant())
+                        {
+                            // Always writes a path relative to the parent drawing, which assumes the
+                            // renamed file sits in the same folder.
+                            block.Path = $".{Path.DirectorySeparatorChar}{System.IO.Path.GetFileName(newFilename)}";
+                            block.Name = RemoveInvalidCharacters(System.IO.Path.GetFileNameWithoutExtension(newFilename));
+                            Logger.Log($"UpdateFileReferencesCommand.Execute(sourceFile: {sourceFile}, oldFilename: {oldFilename}, newFilename: {newFilename}) - New XRef.Path: {block.Path}, XRef.Name: {block.Name}{Environment.NewLine}");
+                            changed = true;
+                        }
                     }
                 }
+            }
+            catch
+            {
+                // On any failure the drawing is closed without saving before the error is passed on.
+                theDoc.Close(false, System.Type.Missing);
+                throw;
             }
             Logger.Log($"UpdateFileReferencesCommand.Execute(sourceFile: {sourceFile}, oldFilename: {oldFilename}, newFilename: {newFilename}) - Close document {(changed ? "Save changes" : "No changes made")}{Environment.NewLine}");
             // Saving happens here through Close(true); with no match the file stays untouched.
