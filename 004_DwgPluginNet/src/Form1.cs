@@ -31,8 +31,15 @@ namespace DwgPlugin.Net
 			// kept open while the tree is shown.
 			DWGPlugin genDoc = new DWGPlugin();
             TeighaX.IOdaHostApp app = genDoc.CreateApplication();
-            Norlarel.DwgPlugin.Interface.INorlarelReferences references = genDoc.GetReferences(app, sourceFile);
-            genDoc.DisposeApplication(app);
+            Norlarel.DwgPlugin.Interface.INorlarelReferences references;
+            try
+            {
+                references = genDoc.GetReferences(app, sourceFile);
+            }
+            finally
+            {
+                genDoc.DisposeApplication(app);
+            }
             app = null;
 
 			Text = caption;
@@ -75,8 +82,14 @@ namespace DwgPlugin.Net
 
 				DWGPlugin genDoc = new DWGPlugin();
                 TeighaX.IOdaHostApp app = genDoc.CreateApplication();
-                genDoc.UpdateFileReferences(app, openDWGDialog.FileName, oldFilename.Text, newFilename.Text);
-                genDoc.DisposeApplication(app);
+                try
+                {
+                    genDoc.UpdateFileReferences(app, openDWGDialog.FileName, oldFilename.Text, newFilename.Text);
+                }
+                finally
+                {
+                    genDoc.DisposeApplication(app);
+                }
                 app = null;
 
 				ReadReferences("References after updates", openDWGDialog.FileName);

@@ -32,7 +32,15 @@ namespace DwgPlugin.Net
 			List<XRefColumns> relations = new List<XRefColumns>();
 			DWGPlugin genDoc = new DWGPlugin();
 			IOdaHostApp app = genDoc.CreateApplication();
-		    Norlarel.DwgPlugin.Interface.INorlarelReferences references = genDoc.GetReferences(app, sourceFilename);
+			Norlarel.DwgPlugin.Interface.INorlarelReferences references;
+			try
+			{
+				references = genDoc.GetReferences(app, sourceFilename);
+			}
+			finally
+			{
+				genDoc.DisposeApplication(app);
+			}
 
 		    for (int i = 0; i < references.Count; i++)
 		    {

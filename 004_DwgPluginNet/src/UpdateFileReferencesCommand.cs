@@ -24,7 +24,14 @@ namespace DwgPlugin.Net
 		    // place.
 		    DWGPlugin genDoc = new DWGPlugin();
 		    IOdaHostApp app = genDoc.CreateApplication();
-            genDoc.UpdateFileReferences(app, sourceFilename, oldFilename, newFilename);
+			try
+			{
+				genDoc.UpdateFileReferences(app, sourceFilename, oldFilename, newFilename);
+			}
+			finally
+			{
+				genDoc.DisposeApplication(app);
+			}
 		}
 	}
 }
