@@ -102,6 +102,35 @@ namespace NorlarelExample.Tests
             Assert.False(new FileInfo(Co("P-001.prt")).IsReadOnly);
         }
 
+        /// <summary>The host's operation events, in order.</summary>
+        private class RecordingApi : ExampleApplicationApi
+        {
+            public readonly List<string> Events = new List<string>();
+
+            public RecordingApi(IWin32Window owner, params string[] documents) : base(owner, documents) { }
+
+            public override void OperationPrepare(Command command, Norlarel.Integrations.Compilations.ApplicationIntegrationDocumentCompilation documents) => Events.Add("Prepare " + command);
+
+            public override void OperationCompleted(Command command, Norlarel.Integrations.Compilations.ApplicationIntegrationDocumentCompilation documents) => Events.Add("Completed " + command);
+
+            public override void OperationCancelled(Command command, Norlarel.Integrations.Compilations.ApplicationIntegrationDocumentCompilation documents) => Events.Add("Cancelled " + command);
+
+            public override void OperationCleanup(Command command, Norlarel.Integrations.Compilations.ApplicationIntegrationDocumentCompilation documents) => Events.Add("Cleanup " + command);
+        }
+
+        [Fact]
+        public void RegisterCancelledAtTheExistingTargetFileTellsTheHostTheCancel()
+        {
+            File.WriteAllText(Path.Combine(_work, "a.prt"), "");
+            File.WriteAllText(Co("a.prt"), "kept");
+            var api = new RecordingApi(_owner, Path.Combine(_work, "a.prt"));
+
+            Assert.Equal(SelectedCommandResult.Cancelled, Execute(Command.Register, api, "Cancel"));
+
+            Assert.Equal(new[] { "Prepare Checkin", "Cancelled Checkin", "Cleanup Checkin" }, api.Events);
+            Assert.Equal("kept", File.ReadAllText(Co("a.prt")));
+        }
+
         [Fact]
         public void CheckinStoresANewVersionOfEachDocumentAndLeavesReadOnlyCopies()
         {
@@ -237,6 +266,21 @@ namespace NorlarelExample.Tests
             Assert.Equal(SelectedCommandResult.Success, Execute(Command.Replace, Api(parent), pick: "b.prt", prepare: c => c.OnSelectDocumentsForReplace += selectA));
 
             Assert.Equal(new[] { Co("b.prt") }, File.ReadAllLines(parent));
+        }
+
+        [Fact]
+        public void ReplaceCleansUpItsOwnCommand()
+        {
+            Add("a.prt", false);
+            Add("b.prt", false);
+            string parent = Path.Combine(_work, "new.asm");
+            File.WriteAllLines(parent, new[] { Co("a.prt") });
+            var api = new RecordingApi(_owner, parent);
+            SelectDocumentsEventHandler selectA = (command, selector) => selector.SelectNode(selector.AllNodes.Single(n => n.Content.FileName == Co("a.prt")));
+
+            Assert.Equal(SelectedCommandResult.Success, Execute(Command.Replace, api, pick: "b.prt", prepare: c => c.OnSelectDocumentsForReplace += selectA));
+
+            Assert.Equal(new[] { "Prepare Replace", "Completed Replace", "Cleanup Replace" }, api.Events);
         }
 
         [Fact]

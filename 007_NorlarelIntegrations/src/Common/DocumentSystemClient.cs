@@ -1632,7 +1632,11 @@ namespace Norlarel.Integrations.Common
                 this.ApplicationApi.OperationPrepare(Command.Checkin, CurrentSessionData.Documents);
 
             if (!MakeSureRenamedDocumentsNotAlreadyExist(CurrentSessionData))
+            {
+                this.ApplicationApi.OperationCancelled(Command.Checkin, CurrentSessionData.Documents);
+                this.ApplicationApi.OperationCleanup(Command.Checkin, CurrentSessionData.Documents);
                 return SelectedCommandResult.Cancelled;
+            }
 
             ProcessingForm progressForm = null;
             try
