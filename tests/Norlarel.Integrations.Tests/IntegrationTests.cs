@@ -167,6 +167,18 @@ namespace Norlarel.Integrations.Tests
             Assert.Equal(_alice, VaultData.Load(_vault).Objects.Single(o => o.Versions.Any(v => v.Id == id)).CheckedOutBy);
         }
 
+        [Fact]
+        public void ProgressWindowClosedByTheUserLetsTheCallerGoOn()
+        {
+            var form = new Norlarel.Integrations.Common.Forms.ProcessingForm();
+            form.ShowParallelDialog(null);
+            form.Invoke(new Action(() => typeof(ModalBaseForm).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(Keys.Escape) })));
+            Assert.True(((System.Threading.Thread)typeof(ParallelDialog).GetField("workerThread_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Join(5000));
+
+            form.UpdateReport();
+            Assert.True(System.Threading.Tasks.Task.Run(() => form.CloseParallel()).Wait(5000));
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));

@@ -7,7 +7,8 @@ namespace Norlarel.Integrations.Common
 {
     /// <summary>
     /// Runs its ShowDialog on a separate thread. Other threads drive it through RefreshParallel and
-    /// CloseParallel, which marshal onto the dialog thread with Invoke.
+    /// CloseParallel, which marshal onto the dialog thread with Invoke; once the dialog is closed,
+    /// also by the user, they do nothing.
     /// </summary>
     public class ParallelDialog : ModalBaseForm
     {
@@ -56,6 +57,9 @@ namespace Norlarel.Integrations.Common
                 // After ShowDialog returns, this release goes to the semaphore that CloseParallel
                 // has just created and is waiting on.
                 semaphore_.Release();
+
+                updateHandler_ = null;
+                closeHandler_ = null;
             });
 
             workerThread_.Start(owner);
@@ -77,16 +81,19 @@ namespace Norlarel.Integrations.Common
         public void CloseParallel()
         {
             // A fresh semaphore must be created before Invoke so the release after ShowDialog
-            // signals this wait and not the earlier one.
+            // signals this wait and not the earlier one; both are disposed once the dialog is gone.
+            Semaphore shown = semaphore_;
             semaphore_ = new Semaphore(0, 1);
 
             if (closeHandler_ != null)
             {
                 Invoke(closeHandler_, this, EventArgs.Empty);
-            }
 
-            // wait for the worker thread to confirm the dialog has been closed
-            semaphore_.WaitOne();
+                // wait for the worker thread to confirm the dialog has been closed
+                semaphore_.WaitOne();
+            }
+            shown.Dispose();
+            semaphore_.Dispose();
         }
 
         private void InitializeComponent()
