@@ -179,6 +179,44 @@ namespace Norlarel.Integrations.Tests
             Assert.True(System.Threading.Tasks.Task.Run(() => form.CloseParallel()).Wait(5000));
         }
 
+        /// <summary>A wizard over one rebuildable document, shown until closed; each tick clicks OK while it is enabled, else Cancel.</summary>
+        private DialogResult ShowWizard(SaveSettings save, RebuildSetting rebuild, TemplateComponentConsistencyCheckDelegate consistencyCheck, Func<SelectedCommandResult> checkout, SetDocumentsDelegate rebuildFile)
+        {
+            var compilation = new ApplicationIntegrationDocumentCompilation();
+            var node = new TreeNode<IDocumentInformation>(new DocumentInformation(Path.Combine(_work, "a.prt"), null, "a", false, false, true, false));
+            compilation.AddTopNode(node);
+            node.Content.SessionData.ServerStatus = ServerStatus.Unregistered;
+            SaveDocumentsDelegate saveFile = (string fileName, string id, out string updated) => { updated = null; return true; };
+            Func<CompilationSelector<string, IDocumentInformation>> select = () =>
+            {
+                var selector = new CheckInDocumentsCompilationSelector(compilation, false);
+                selector.SelectNode(node);
+                return selector;
+            };
+            using (var form = new SelectionWizardForm(null, "Check in", "OK", false, save, rebuild, RetainSetting.Disabled, () => new IDocumentId[] { node.Content }, saveFile, null, null, consistencyCheck, checkout, rebuildFile, () => select(), null))
+            using (var timer = new Timer { Interval = 200, Enabled = true })
+            {
+                timer.Tick += (sender, e) => (Descendants(form).OfType<Button>().FirstOrDefault(b => b.Name == "buttonOk" && b.Enabled) ?? Descendants(form).OfType<Button>().First(b => b.Name == "buttonCancel")).PerformClick();
+                return form.ShowDialog(_owner);
+            }
+        }
+
+        [Fact]
+        public void WizardClosedByTheCheckoutOfItsConsistencyStepEndsCancelled()
+        {
+            int checkouts = 0;
+
+            Assert.Equal(DialogResult.Cancel, ShowWizard(SaveSettings.RequireSaveAllDocuments, RebuildSetting.Disabled, () => new TemplateComponentConsistencyCheckResult(TemplateComponentConsistencyCheckAction.Checkout), () => { checkouts++; return SelectedCommandResult.Success; }, null));
+
+            Assert.Equal(1, checkouts);
+        }
+
+        [Fact]
+        public void RebuildThatThrowsIsReportedAsAFailedRebuild()
+        {
+            Assert.Equal(DialogResult.Cancel, ShowWizard(SaveSettings.NotRequired, RebuildSetting.RequireRebuild, null, null, file => throw new InvalidOperationException("rebuild")));
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));

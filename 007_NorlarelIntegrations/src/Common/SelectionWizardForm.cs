@@ -582,6 +582,11 @@ namespace Norlarel.Integrations.Common
                                 }
                             }
                         }
+                        catch (Exception)
+                        {
+                            // A rebuild that throws counts as a failed one.
+                            hasErrors = true;
+                        }
                         finally
                         {
                             // Runs even when the loop throws or is cancelled, so rebuildinProgress
@@ -654,8 +659,8 @@ namespace Norlarel.Integrations.Common
                         break;
 
                     case TabName.IComponentConsistency:
-                        // After checkout the form is closed with Cancel, yet execution still goes
-                        // on to the select tab below, which does not undo the close.
+                        // After checkout the form is closed with Cancel, and the select tab below
+                        // is not shown.
                         if (consistencyCheckResult_.Action == TemplateComponentConsistencyCheckAction.Checkout)
                         {
                             if (checkoutFilesDelegate_ != null)
@@ -663,6 +668,7 @@ namespace Norlarel.Integrations.Common
                                 checkoutFilesDelegate_();
                                 DialogResult = DialogResult.Cancel;
                                 Close();
+                                return;
                             }
                         }
 
