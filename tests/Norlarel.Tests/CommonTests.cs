@@ -1,5 +1,7 @@
 using System;
+using System.Drawing;
 using System.IO;
+using System.Reflection;
 using Norlarel.Common;
 using Norlarel.Common.Resources;
 using Xunit;
@@ -44,6 +46,28 @@ namespace Norlarel.Tests
                 Assert.Equal(16, icon.Height);
             }
             Assert.Throws<FileNotFoundException>(() => Icons.GetIcon("NoSuchCommand", 16));
+        }
+
+        [Fact]
+        public void IconsOfOtherSizesAreScaledDownFromTheLargeOne()
+        {
+            using (var icon = Icons.GetIcon("DesignLibrary", 24))
+            {
+                Assert.Equal(new Size(24, 24), icon.Size);
+                Assert.Equal(0, icon.GetPixel(0, 0).A);
+            }
+            using (var red = new Bitmap(32, 32))
+            {
+                using (var graphics = Graphics.FromImage(red))
+                {
+                    graphics.Clear(Color.Red);
+                }
+                var resize = typeof(Icons).GetMethod("Resize", BindingFlags.NonPublic | BindingFlags.Static);
+                using (var icon = (Bitmap)resize.Invoke(null, new object[] { red, 24, 24 }))
+                {
+                    Assert.Equal(Color.Red.ToArgb(), icon.GetPixel(12, 12).ToArgb());
+                }
+            }
         }
 
         [Fact]

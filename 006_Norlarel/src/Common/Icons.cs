@@ -56,7 +56,10 @@ namespace Norlarel.Common
       Bitmap bitmap = GetIcon(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}.png", name, availableSize));
       if (doResize)
       {
-        bitmap = Resize(bitmap, size, size);
+        using (Bitmap original = bitmap)
+        {
+          bitmap = Resize(original, size, size);
+        }
       }
 
       return bitmap;
@@ -65,27 +68,25 @@ namespace Norlarel.Common
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "Idonno")]
     private static Bitmap Resize(Bitmap bmp, int width, int height)
     {
-      Bitmap resized = new Bitmap(bmp);
-      // This is integer division: asking for 24 from a 32-pixel image gives 24/32 = 0, so the
-      // ratio is 0.
-      float ratio = Math.Min(width / resized.Width, height / resized.Height);
+      Bitmap resized = new Bitmap(width, height);
+      float ratio = Math.Min((float)width / bmp.Width, (float)height / bmp.Height);
 
-      // The Graphics object draws on bmp, while resized is the one returned.
-      Graphics graph = Graphics.FromImage(bmp);
+      Graphics graph = Graphics.FromImage(resized);
       graph.InterpolationMode =InterpolationMode.High;
       graph.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
       graph.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
-      int newWidth = (int)(resized.Width * ratio);
-      int newHeight = (int)(resized.Height * ratio);
+      int newWidth = (int)(bmp.Width * ratio);
+      int newHeight = (int)(bmp.Height * ratio);
 
-      using (SolidBrush brush = new SolidBrush(Color.Black))
+      using (SolidBrush brush = new SolidBrush(Color.Transparent))
       {
         graph.FillRectangle(brush, new RectangleF(0, 0, width, height));
       }
 
       // draw image centered on canvas
-      graph.DrawImage(resized, new Rectangle((width - newWidth) / 2, (height - newHeight) / 2, newWidth, newHeight));
+      graph.DrawImage(bmp, new Rectangle((width - newWidth) / 2, (height - newHeight) / 2, newWidth, newHeight));
+      graph.Dispose();
 
       return resized;
     }
