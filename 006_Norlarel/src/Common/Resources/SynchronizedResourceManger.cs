@@ -65,8 +65,7 @@ namespace Norlarel.Common.Resources
 		}
 
 		/// <summary>
-		/// Even a read adds an empty dictionary for an unknown culture, so CheckCultureLoaded then
-		/// returns true for it.
+		/// A read adds no dictionary for an unknown culture, so CheckCultureLoaded stays false for it.
 		/// </summary>
 		protected string GetCachedString(CultureInfo culture, string key)
 		{
@@ -74,7 +73,7 @@ namespace Norlarel.Common.Resources
       {
         if (!langResource_.Keys.Contains(culture))
         {
-          AddCultureDictionary(culture);
+          return null;
         }
 
         Dictionary<string, string> resourceDictionary = langResource_[culture];
@@ -145,12 +144,12 @@ namespace Norlarel.Common.Resources
 			return currentValue;
 		}
 
-		/// <summary>
-		/// Reads without taking the lock.
-		/// </summary>
 		protected bool CheckCultureLoaded(CultureInfo culture)
 		{
-			return langResource_.Keys.Contains(culture);
+      lock (lockObject)
+      {
+        return langResource_.Keys.Contains(culture);
+      }
 		}
 
     public string GetString(string key)
