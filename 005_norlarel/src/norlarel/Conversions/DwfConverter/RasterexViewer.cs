@@ -12,10 +12,9 @@ namespace norlarel.Conversions.DwfConverter
     public class RasterexViewer
     {
         /// <summary>
-        /// Degree-to-radian factor rounded to 0.0174, so 90 degrees becomes about 1.566 radians and
-        /// not exactly pi/2.
+        /// Degree-to-radian factor, so 90 degrees becomes pi/2 radians.
         /// </summary>
-        private const double PI_OVER_180 = 0.0174;
+        private const double PI_OVER_180 = System.Math.PI / 180;
 
         /// <summary>
         /// Order matters, because Open tries these in turn and uses the first whose CanConvert
@@ -157,6 +156,7 @@ namespace norlarel.Conversions.DwfConverter
                 return new ImageData(new byte[0], 0, 0);
             }
 
+            using (bitmap)
             using (var stream = new MemoryStream())
             {
                 bitmap.Save(stream, ImageFormat.Png);

@@ -14,7 +14,7 @@ namespace norlarel.Conversions.DwfConverter
         {
 
             // The extension is lower-cased first, so ".ZIP" also matches.
-            if (Path.GetExtension(filename).ToLower() == ".zip")
+            if (Path.GetExtension(filename).ToLowerInvariant() == ".zip")
             {
                 return true;
             }
@@ -46,7 +46,7 @@ namespace norlarel.Conversions.DwfConverter
                                // Names longer than 37 characters are cut to fit the name column,
                                // so two long names can show the same text.
                                Filename = e.FullName.Length > 37 ? e.FullName.Substring(0, 37) : e.FullName,
-                               Size = (e.Length / 1024.0).ToString("#,### KB")
+                               Size = (e.Length / 1024.0).ToString("#,##0 KB")
                            };
 
                 foreach (var e in data.OrderBy(e => e.Filename))
