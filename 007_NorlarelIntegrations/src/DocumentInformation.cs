@@ -24,7 +24,7 @@ namespace Norlarel.Integrations
 		}
 
 		public DocumentInformation(String fileName, String displayName)
-			: this(fileName, displayName, null, false, false, false, false)
+			: this(fileName, null, displayName, false, false, false, false)
 		{
 		}
 
@@ -293,7 +293,7 @@ namespace Norlarel.Integrations
 
 		public override Int32 GetHashCode()
 		{
-			return FileName.GetHashCode();
+			return StringComparer.OrdinalIgnoreCase.GetHashCode(FileName);
 		}
 		#endregion
 
