@@ -50,7 +50,7 @@ namespace Norlarel.Integrations
             // would fail this cast.
             var node = (ITreeNode<IDocumentInformation>)e.Node.Tag;
 
-            var file = node.Content.SessionData.FileFromServer;
+            var file = node.Content.SessionData != null ? node.Content.SessionData.FileFromServer : null;
             if (file != null)
             {
                 if (file.StatusIcon != null)
@@ -102,6 +102,7 @@ namespace Norlarel.Integrations
 
                 if (value == null)
                 {
+                    _compilation = null;
                     return;
                 }
 

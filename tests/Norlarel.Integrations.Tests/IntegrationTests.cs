@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -37,6 +39,14 @@ namespace Norlarel.Integrations.Tests
                 ParseDocumentsAndGetInformation(ParsingScope.AllTopLevelDocumentsRecursive, false);
                 return GetLastSessionData();
             }
+        }
+
+        /// <summary>A host's document that has no session data yet.</summary>
+        private class NoSessionDocument : DocumentInformation, IDocumentInformation
+        {
+            public NoSessionDocument(string fileName) : base(fileName) { }
+
+            DocumentSessionData IDocumentInformation.SessionData { get { return null; } }
         }
 
         public IntegrationTests()
@@ -165,6 +175,75 @@ namespace Norlarel.Integrations.Tests
             Assert.Equal(Path.Combine(_checkout, "gear.prt"), files.Single());
             Assert.False(new FileInfo(files[0]).IsReadOnly);
             Assert.Equal(_alice, VaultData.Load(_vault).Objects.Single(o => o.Versions.Any(v => v.Id == id)).CheckedOutBy);
+        }
+
+        [Fact]
+        public void PictureBoxRepaintsANewImageOfTheSameSize()
+        {
+            using (var box = new TransparentPictureBox { Image = new Bitmap(16, 16) })
+            {
+                _owner.Controls.Add(box);
+                _owner.Show();
+                int invalidated = 0;
+                box.Invalidated += (sender, e) => invalidated++;
+
+                box.Image = new Bitmap(16, 16);
+                Assert.NotEqual(0, invalidated);
+            }
+        }
+
+        [Fact]
+        public void SaveListHoldsOnlyTheDocumentsOfTheLastInitialize()
+        {
+            var type = typeof(WelvaNex).Assembly.GetType("Norlarel.Integrations.Common.User_Interface.User_Controls.SaveDocumentsControl");
+            GetDocumentsDelegate documents = () => new IDocumentId[] { new DocumentInformation("/w/a.prt") };
+            SaveDocumentsDelegate save = (string fileName, string internalIdentifier, out string updatedFilename) => { updatedFilename = fileName; return true; };
+            using (var control = (Control)Activator.CreateInstance(type))
+            {
+                type.GetMethod("Initialize").Invoke(control, new object[] { documents, save, false, "Dialog.Select.SaveMessage" });
+                type.GetMethod("Initialize").Invoke(control, new object[] { documents, save, false, "Dialog.Select.SaveMessage" });
+                Assert.Single((Array)type.GetProperty("SaveList").GetValue(control));
+            }
+        }
+
+        [Fact]
+        public void TreeDrawsADocumentWithoutSessionData()
+        {
+            var compilation = new ApplicationIntegrationDocumentCompilation();
+            compilation.AddTopNode(new TreeNode<IDocumentInformation>(new NoSessionDocument("/w/a.prt")));
+            using (var view = new CompilationTreeView { Compilation = compilation })
+            {
+                var e = new CheckTreeViewDrawNodeEventArgs(view.InnerNodes[0]);
+                typeof(CompilationTreeView).GetMethod("treeView_DrawNodeWithCheckBox", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { view, e });
+                Assert.False(e.ShowCheckBox);
+                Assert.Empty(e.Icons);
+            }
+        }
+
+        [Fact]
+        public void WindowOfADocumentWithoutSessionDataStaysOpen()
+        {
+            var compilation = new ApplicationIntegrationDocumentCompilation();
+            compilation.AddTopNode(new TreeNode<IDocumentInformation>(new NoSessionDocument("/w/a.prt")));
+            compilation.OpenWindows.Add(new OpenWindow("/w/a.prt"));
+
+            compilation.SetLeaveWindowsOpen();
+            Assert.True(compilation.OpenWindows[0].LeaveOpen);
+        }
+
+        [Fact]
+        public void DisplayNameOfTheTwoNameConstructorIsTheDisplayName()
+        {
+            var document = new DocumentInformation("/w/a.prt", "Gear");
+            Assert.Equal("Gear", document.DisplayNameFromServer);
+            Assert.Null(document.InternalIdentifier);
+        }
+
+        [Fact]
+        public void PathsDifferingInCaseAreOneDocumentInAHashSet()
+        {
+            var documents = new HashSet<IDocumentInformation> { new DocumentInformation("/w/Gear.prt"), new DocumentInformation("/w/gear.prt") };
+            Assert.Single(documents);
         }
 
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)

@@ -28,6 +28,7 @@ namespace Norlarel.Integrations.Common
                 image_ = value;
                 Width = image_.Width;
                 Height = image_.Height;
+                Invalidate();
             }
         }
 

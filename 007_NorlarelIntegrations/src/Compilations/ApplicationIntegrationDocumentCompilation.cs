@@ -158,9 +158,10 @@ namespace Norlarel.Integrations.Compilations
             }
             recursionGuard.Add(node.Content.FileName);
             
-            // NoOperation and GetInformation are not operations for this check; SessionData must
-            // be non-null here or this throws.
-            if (node.Content.SessionData.Operation != Operation.None
+            // NoOperation and GetInformation are not operations for this check, nor is a missing
+            // SessionData.
+            if (node.Content.SessionData != null
+                && node.Content.SessionData.Operation != Operation.None
                 && node.Content.SessionData.Operation != Operation.GetInformation)
             {
                 return true;
@@ -184,7 +185,8 @@ namespace Norlarel.Integrations.Compilations
             }
             recursionGuard.Add(node.Content.FileName);
 
-            if (node.Content.SessionData.Operation != Operation.None
+            if (node.Content.SessionData != null
+                && node.Content.SessionData.Operation != Operation.None
                 && node.Content.SessionData.Operation != Operation.GetInformation)
             {
                 return true;

@@ -44,8 +44,9 @@ namespace Norlarel.Integrations.Common.User_Interface.User_Controls
         public bool Initialize(GetDocumentsDelegate getFilesForSaveDelegate, SaveDocumentsDelegate saveFilesDelegate, bool saveDocumentsIsRequired, string messageResourceKey)
         {
             saveDocumentsIsRequired_ = saveDocumentsIsRequired;
-            // Reset on every call so the required list holds only the documents from this call.
+            // Reset on every call so both lists hold only the documents from this call.
             saveList_ = new List<DataItem>();
+            checkedListBoxSave.Items.Clear();
 
             if (getFilesForSaveDelegate != null && saveFilesDelegate != null)
             {
