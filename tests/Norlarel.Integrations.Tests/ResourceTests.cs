@@ -1,5 +1,8 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using Microsoft.Win32;
 using Norlarel.Common.Resources;
 using Norlarel.Integrations.Common;
 using Xunit;
@@ -31,6 +34,29 @@ namespace Norlarel.Integrations.Tests
             }
             finally
             {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void IconOfAQuotedDefaultIconValueIsFound()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            using (var bitmap = new Bitmap(16, 16))
+                bitmap.Save(file, ImageFormat.Png);
+            using (var key = Registry.ClassesRoot.CreateSubKey(".nxq"))
+                key.SetValue("", "NxqFile");
+            using (var key = Registry.ClassesRoot.CreateSubKey(@"NxqFile\DefaultIcon"))
+                key.SetValue("", "\"" + file + "\",0");
+            try
+            {
+                using (var icon = AssociatedFileInfo.GetIcon("/w/a.nxq"))
+                    Assert.Equal(16, icon.ToBitmap().Width);
+            }
+            finally
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree(".nxq");
+                Registry.ClassesRoot.DeleteSubKeyTree("NxqFile");
                 File.Delete(file);
             }
         }

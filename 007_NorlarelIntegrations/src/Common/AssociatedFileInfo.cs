@@ -115,14 +115,18 @@ namespace Norlarel.Integrations.Common
             // Anything other than exactly one match is treated as "no icon".
             if (matches.Count != 1 || matches[0].Groups.Count < 2) return null;
 
-            string iconFileName = matches[0].Groups["iconFileName"].Value;
+            string iconFileName = matches[0].Groups["iconFileName"].Value.Trim('"');
             // An index whose digits exceed the int range makes int.Parse throw.
             var iconIndex = int.Parse(matches[0].Groups["iconIndex"].Value);
 
             var hIcon = ExtractIcon(0, iconFileName, iconIndex);
-            if (hIcon == IntPtr.Zero) return null;
+            // 1 is the error value for a file that holds no icons.
+            if (hIcon == IntPtr.Zero || hIcon == (IntPtr)1) return null;
 
-            return Icon.FromHandle(hIcon);
+            // Clone, so the icon no longer depends on the handle destroyed here.
+            var icon = (Icon)Icon.FromHandle(hIcon).Clone();
+            DestroyIcon(hIcon);
+            return icon;
         }
 
         private static object _fileTypeNameCacheSyncRoot = new object();
