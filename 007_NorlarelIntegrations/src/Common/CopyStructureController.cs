@@ -300,10 +300,10 @@ namespace Norlarel.Integrations.Common
 					UpdateProgress(600, NorlarelFileResourceManager.Get().GetString("CopyStructure.PrepareMessage.CloseAndOpen"));
 					// Close/open objects in environment
 					{
-						// Spreads 200 units over the top nodes, for example 4 nodes give a delta
-						// of 50. With no top nodes the float division does not throw and the loop
-						// does not run.
-						int delta = (int)Math.Floor(200F / this.selector_.TopNodes.Count());
+						// Spreads 200 units over the two updates per top node, less the one that
+						// UpdateReport adds to each, for example 4 nodes give a delta of 24. With no
+						// top nodes the float division does not throw and the loop does not run.
+						int delta = (int)Math.Floor(100F / this.selector_.TopNodes.Count()) - 1;
 						foreach (ITreeNode<IDocumentInformation> node in this.selector_.TopNodes)
 						{
 							UpdateProgress(CurrentStep + delta, NorlarelFileResourceManager.Get().GetString("CopyStructure.PrepareMessage.CloseDocument", node.Content.FileName));
