@@ -43,14 +43,15 @@ namespace Norlarel.Integrations
 			// below runs either way.
 			if (e.Bounds.Left >= 0)
 			{
-				var stringFormat = new StringFormat() { LineAlignment = StringAlignment.Center, Alignment = StringAlignment.Near, FormatFlags = StringFormatFlags.NoWrap };
+				using (var stringFormat = new StringFormat() { LineAlignment = StringAlignment.Center, Alignment = StringAlignment.Near, FormatFlags = StringFormatFlags.NoWrap })
 				using (Font font = new Font(Font, eventArgs.FontStyle))
+				using (var brush = new SolidBrush(e.Node.IsSelected && e.Node.TreeView.Focused
+					? SystemColors.HighlightText
+					: ForeColor))
 				{
 					e.Graphics.DrawString(e.Node.Text,
 										  font,
-										  new SolidBrush(e.Node.IsSelected && e.Node.TreeView.Focused
-											  ? SystemColors.HighlightText
-											  : ForeColor),
+										  brush,
 										  new Rectangle(e.Bounds.Left, e.Bounds.Top, e.Bounds.Width + 5, e.Bounds.Height),
 										  stringFormat);
 				}
