@@ -14,7 +14,7 @@ namespace Microsoft.WindowsAPICodePack.Shell
         ThumbnailOnly
     }
 
-    public class ShellFile
+    public class ShellFile : IDisposable
     {
         private ShellFile(string path)
         {
@@ -30,6 +30,13 @@ namespace Microsoft.WindowsAPICodePack.Shell
                 throw new FileNotFoundException("The file does not exist.", path);
             }
             return new ShellFile(path);
+        }
+
+        /// <summary>
+        /// Nothing native to release here; the shell's object releases its shell item.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 

@@ -34,7 +34,7 @@ namespace Norlarel.Integrations.Common
         /// </summary>
         private static string FormatIsoDateTime(DateTime dt)
         {
-            return dt.ToString("yyyy-MM-dd HH:mm:ss");
+            return dt.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -66,7 +66,10 @@ namespace Norlarel.Integrations.Common
                     // already had.
                     var fileIcon = AssociatedFileInfo.GetIcon(di.FileName);
                     if (fileIcon != null)
+                    {
                         this.pictureBoxIcon.Image = fileIcon.ToBitmap();
+                        AssociatedFileInfo.DestroyIcon(fileIcon.Handle);
+                    }
                 }
             }
 
@@ -112,7 +115,7 @@ namespace Norlarel.Integrations.Common
                 // The missing-file message takes the place of the hidden info panel.
                 labelFileIsMissing.Top = this.panelFileInfo.Top;
                 this.pictureBoxPreView.Image = null;
-                this.labelNoPreview.Visible = true;
+                this.labelNoPreview.Visible = this.DisplayPreviewImage;
                 this.pictureboxOpenDirectory.Visible = false;
                 return;
             }
@@ -135,9 +138,11 @@ namespace Norlarel.Integrations.Common
                     // ThumbnailOnly asks for a real content thumbnail rather than the file-type
                     // icon. Any shell failure leaves bitMap null and falls through to the "no
                     // preview" label.
-                    var shellFile = ShellFile.FromFilePath(di.FileName);
-                    shellFile.Thumbnail.FormatOption = ShellThumbnailFormatOption.ThumbnailOnly;
-                    bitMap = shellFile.Thumbnail.ExtraLargeBitmap;
+                    using (var shellFile = ShellFile.FromFilePath(di.FileName))
+                    {
+                        shellFile.Thumbnail.FormatOption = ShellThumbnailFormatOption.ThumbnailOnly;
+                        bitMap = shellFile.Thumbnail.ExtraLargeBitmap;
+                    }
                 }
                 catch
                 {
