@@ -26,7 +26,13 @@ namespace Norlarel.Integrations.Common
         {
             var icon = AssociatedFileInfo.GetIcon(di.FileName);
             // When no icon is found, the picture box keeps whatever it showed before.
-            if (icon != null) pictureBoxIcon.Image = icon.ToBitmap();
+            if (icon != null)
+            {
+                var replaced = pictureBoxIcon.Image;
+                pictureBoxIcon.Image = icon.ToBitmap();
+                AssociatedFileInfo.DestroyIcon(icon.Handle);
+                if (replaced != null) replaced.Dispose();
+            }
 
             // Gives an empty label for files without an extension or when the shell lookup fails.
             labelFileTypeName.Text = AssociatedFileInfo.GetFileTypeName(di.FileName);
