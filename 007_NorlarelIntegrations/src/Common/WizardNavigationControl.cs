@@ -84,7 +84,7 @@ namespace Norlarel.Integrations.Common
         {
             labelDesignHelp.Visible = false;
 
-            Controls.Clear();
+            while (Controls.Count > 0) Controls[0].Dispose();
 
             WizardNavigationStepStyle prevStepStyle = null;
 
@@ -126,7 +126,7 @@ namespace Norlarel.Integrations.Common
 
                     e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
-                    using (var g = panel.CreateGraphics())
+                    var g = e.Graphics;
                     {
                         var penBorder = new Pen(SeparatorColor, 2);
                         var brush = new SolidBrush(panel.BackColor);
