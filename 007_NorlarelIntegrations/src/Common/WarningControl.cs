@@ -51,14 +51,18 @@ namespace Norlarel.Integrations.Common
                     else
                     {
                         hint1.Visible = true;
+                        label1.Left = 49;
                     }
 
                     // When false, the icon is left unchanged, so the designer image or an earlier
                     // error image stays.
                     if (value.DisplayErrorIcon)
                     {
-                        // A fresh Bitmap copy is made on every assignment.
+                        // A fresh Bitmap copy is made on every assignment; the image it replaces
+                        // is disposed.
+                        var replaced = icon1.Image;
                         icon1.Image = new Bitmap(Resources.Error);
+                        replaced.Dispose();
                     }
                 }
             }
@@ -81,7 +85,9 @@ namespace Norlarel.Integrations.Common
                     icon2.Visible = true;
                     if (value.DisplayErrorIcon)
                     {
+                        var replaced = icon2.Image;
                         icon2.Image = new Bitmap(Resources.Error);
+                        replaced.Dispose();
                     }
                 }
             }
