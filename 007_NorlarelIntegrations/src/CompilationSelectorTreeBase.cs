@@ -76,7 +76,9 @@ namespace Norlarel.Integrations
             Image combined = null;
             try
             {
-                var fileIcon = IconTools.GetIconForExtension(extension, ShellIconSize.SmallIcon).ToBitmap();
+                var shellIcon = IconTools.GetIconForExtension(extension, ShellIconSize.SmallIcon);
+                var fileIcon = shellIcon.ToBitmap();
+                shellIcon.Dispose();
                 Image statusImage;
                 switch (serverStatus)
                 {
@@ -97,6 +99,7 @@ namespace Norlarel.Integrations
                 combined = CombineImages(Color.White, 1,
                     new ImageAndSize(statusImage, new Size(13, 16)),
                     new ImageAndSize(fileIcon, new Size(16, 16)));
+                fileIcon.Dispose();
             }
             catch
             {
