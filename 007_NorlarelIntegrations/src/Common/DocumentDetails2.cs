@@ -68,7 +68,7 @@ namespace Norlarel.Integrations.Common
                     if (fileIcon != null)
                     {
                         this.pictureBoxIcon.Image = fileIcon.ToBitmap();
-                        AssociatedFileInfo.DestroyIcon(fileIcon.Handle);
+                        fileIcon.Dispose();
                     }
                 }
             }

@@ -30,7 +30,7 @@ namespace Norlarel.Integrations.Common
             {
                 var replaced = pictureBoxIcon.Image;
                 pictureBoxIcon.Image = icon.ToBitmap();
-                AssociatedFileInfo.DestroyIcon(icon.Handle);
+                icon.Dispose();
                 if (replaced != null) replaced.Dispose();
             }
 
