@@ -271,6 +271,20 @@ namespace Norlarel.Integrations.Tests
         }
 
         [Fact]
+        public void DetailsOfAMissingDocumentWithoutSessionDataAreShown()
+        {
+            var compilation = new ApplicationIntegrationDocumentCompilation();
+            var node = new TreeNode<IDocumentInformation>(new NoSessionDocument("/w/a.prt"));
+            compilation.AddTopNode(node);
+            using (var form = new DocumentInformationForm2("Information", compilation, false, false))
+            {
+                form.Show();
+                typeof(DocumentInformationForm2).GetMethod("documentTree_AfterSelect", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, new DocumentTreeEventArgs(node) });
+                Assert.True(((Control)typeof(DocumentInformationForm2).GetField("documentDetails1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Visible);
+            }
+        }
+
+        [Fact]
         public void WindowOfADocumentWithoutSessionDataStaysOpen()
         {
             var compilation = new ApplicationIntegrationDocumentCompilation();

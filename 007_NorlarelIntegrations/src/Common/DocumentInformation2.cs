@@ -185,7 +185,7 @@ namespace Norlarel.Integrations.Common
 
 			// documentDetails2 is used when file status is shown, or when the file exists and is
 			// not being checked in. Otherwise the simpler documentDetails1 is used.
-			if (displayFileStatus_ || (!displayFileStatus_ && e.Document.Content.SessionData.Operation != Operation.Checkin && e.Document.Content.SessionData.Operation != Operation.CheckinKeepCheckedOut && e.Document.Content.Exists))
+			if (displayFileStatus_ || (!displayFileStatus_ && e.Document.Content.SessionData != null && e.Document.Content.SessionData.Operation != Operation.Checkin && e.Document.Content.SessionData.Operation != Operation.CheckinKeepCheckedOut && e.Document.Content.Exists))
 			{
 				documentDetails2.Visible = true;
 				documentDetails2.DisplayPreviewImage = supportPreviewImage_;
