@@ -125,7 +125,7 @@ namespace norlarelAPI
             PropertyMatrixUpdated = 0x1000000, CanCallGetLatestVersion = 0x20000000;
         // File status and rights.
         private const int Unregistered = 1, Copy = 2, CheckedOut = 3;
-        private const int ReadRights = 0x1 | 0x2, WriteRights = 0x8 | 0x10 | 0x20;
+        private const int ReadRights = 0x1 | 0x2, WriteRights = 0x4 | 0x8 | 0x10 | 0x20;
 
         private readonly advSystem _system;
         private object[,] _m;

@@ -142,6 +142,13 @@ namespace Norlarel.Integrations.Tests
         }
 
         [Fact]
+        public void WritePropertiesRightDoesNotGrantWriteDocument()
+        {
+            var rights = typeof(WelvaNex).Assembly.GetType("Norlarel.Integrations.Interop.Righs");
+            Assert.False(((Enum)Enum.Parse(rights, "WriteProperties")).HasFlag((Enum)Enum.Parse(rights, "WriteDocument")));
+        }
+
+        [Fact]
         public void RightClickOnARecentFileChecksItOut()
         {
             int id = AddDocument("gear.prt", "v1");

@@ -156,15 +156,14 @@ enum LogOnType : int
 }
 
 /// <summary>
-/// Not marked Flags, yet the values are bit masks; WriteProperties and WriteDocument share the
-/// value 8, and All sets the low 15 bits.
+/// Not marked Flags, yet the values are bit masks, one bit each; All sets the low 15 bits.
 /// </summary>
 enum Righs
 {
     None                        = 0,
     ReadProperties              = 1,
     ReadDocument                = 2,
-    WriteProperties             = 8,
+    WriteProperties             = 4,
     WriteDocument               = 8,
     New                         = 16,
     Register                    = 32,
