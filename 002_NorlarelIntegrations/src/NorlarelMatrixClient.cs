@@ -78,12 +78,13 @@ namespace Norlarel.Integrations {
 			Object[,] asObject = (Object[,])matrixAsObject;
 			Int32 rows = asObject.GetLength(0);
 			for (Int32 row = 0; row < rows; row++) {
-				if (!items[row].IsCommandBitSet(RowCommand.CheckIn)) {
+				if (!items[row].IsCommandBitSet(RowCommand.CheckIn) || this.SavedPropertyMatrices == null || row >= this.SavedPropertyMatrices.Count) {
 					continue;
 				}
 				// Rows of the outgoing array and SavedPropertyMatrices are matched by index, so
 				// this assumes the rows are still in the same order as when the previous reply was
-				// parsed. Throws if no reply has been parsed yet on this instance.
+				// parsed. A row with no saved matrix (no reply parsed yet on this instance, or a
+				// shorter one) keeps the cell as assembled.
 				asObject[row, (Int32)Column.PropertiesMatrix] = this.SavedPropertyMatrices[row];
 			}
 		}

@@ -148,6 +148,39 @@ namespace Norlarel.Integrations.Tests
             Assert.False(((Enum)Enum.Parse(rights, "WriteProperties")).HasFlag((Enum)Enum.Parse(rights, "WriteDocument")));
         }
 
+        private class CancellingMatrixClient : INorlarelMatrixClient
+        {
+            public int Calls;
+
+            public int SendMatrixToServerAndGetResultBack(ref object matrixAsObject, out string failureMessage)
+            {
+                Calls++;
+                failureMessage = "";
+                return 4;
+            }
+        }
+
+        [Fact]
+        public void CheckinWithSavedPropertiesIsSentBeforeAnyReply()
+        {
+            var assembly = typeof(WelvaNex).Assembly;
+            var itemType = assembly.GetType("Norlarel.Integrations.Clients.NorlarelItem");
+            var matrixType = assembly.GetType("Norlarel.Integrations.Clients.NorlarelMatrix");
+            var clientType = assembly.GetType("Norlarel.Integrations.NorlarelMatrixClient");
+            object item = Activator.CreateInstance(itemType, true);
+            itemType.GetProperty("DocumentInformation").SetValue(item, new DocumentInformation("/w/a.prt"));
+            itemType.GetProperty("Command").SetValue(item, Enum.Parse(itemType.GetProperty("Command").PropertyType, "CheckIn"));
+            object matrix = Activator.CreateInstance(matrixType, true);
+            matrixType.GetMethod("AddTopLevelItem").Invoke(matrix, new[] { item });
+            var server = new CancellingMatrixClient();
+            object client = Activator.CreateInstance(clientType, server);
+            clientType.GetProperty("UseSavedPropertyMatrixForCheckins").SetValue(client, true);
+
+            var send = clientType.GetMethod("SendToNorlarelAndGetResultsBack", new[] { matrixType, matrixType.MakeByRefType() });
+            Assert.Equal(DialogResult.Cancel, send.Invoke(client, new[] { matrix, null }));
+            Assert.Equal(1, server.Calls);
+        }
+
         [Fact]
         public void RightClickOnARecentFileChecksItOut()
         {
