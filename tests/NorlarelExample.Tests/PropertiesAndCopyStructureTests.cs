@@ -109,14 +109,16 @@ namespace NorlarelExample.Tests
             timer.Dispose();
 
             Assert.Equal(SelectedCommandResult.Success, result);
-            Assert.Equal(new[] { "@Summary.Title=Top", Co("gear.prt") }, Lines("Copy_top.asm"));
-            Assert.Equal(new[] { Co("Copy_top.asm") }, Lines("Copy_top.drw"));
+            // Registering the copies gives them the built-in properties, their original name and path among them.
+            Func<string, string[]> builtin = f => new[] { "OriginalName=Copy_top", "OriginalFullPath=" + Co(f), "CheckinDirectory=" + _checkout, "ApplicationVersion=", "FileVersion=" };
+            Assert.Equal(new[] { "@Summary.Title=Top" }.Concat(builtin("Copy_top.asm").Select(p => "@Builtin." + p)).Concat(new[] { Co("gear.prt") }), Lines("Copy_top.asm"));
+            Assert.Equal(builtin("Copy_top.drw").Select(p => "@Builtin." + p).Concat(new[] { Co("Copy_top.asm") }), Lines("Copy_top.drw"));
             Assert.Equal(new[] { "Copy_top.drw", "Copy_top.asm" }, api.OpenDocuments.Select(Path.GetFileName));
             var vault = VaultData.Load(_vault);
             int copy = Stored("Copy_top.asm").Id, copiedDrawing = Stored("Copy_top.drw").Id;
             Assert.Contains(vault.Relations, r => r.ParentVersionId == copy && r.ChildVersionId == gear.Id);
             Assert.Contains(vault.Relations, r => r.ParentVersionId == copiedDrawing && r.ChildVersionId == copy);
-            Assert.Equal("Top", Stored("Copy_top.asm").FileProperties.Single().Value);
+            Assert.Equal(new[] { "Title=Top" }.Concat(builtin("Copy_top.asm")), Stored("Copy_top.asm").FileProperties.Select(p => p.Property + "=" + p.Value));
         }
 
         [Fact]

@@ -632,6 +632,7 @@ namespace Norlarel.Integrations.Clients
 					{
 						item.Command |= RowCommand.OverrideAutoname;
 					}
+					SetBuiltInProperties(item);
 				}
 				else
 				{
