@@ -326,6 +326,7 @@ namespace Norlarel.Client
                 {
                     ThrowNorlarelApiDllNotRegisteredException();
                 }
+                throw;
             }
         }
 
@@ -347,6 +348,7 @@ namespace Norlarel.Client
                 {
                     ThrowNorlarelApiDllNotRegisteredException();
                 }
+                throw;
             }
         }
 
@@ -460,7 +462,7 @@ namespace Norlarel.Client
 
         private void RecreateNorlarelApiIfNecessary()
         {
-            if (NorlarelApi.Systems.Count < 0 || (NorlarelSession != null && NorlarelSession.State != advSessionState_Enum.advSessionStateLoggedIn))
+            if (NorlarelApi.Systems.Count <= 0 || (NorlarelSession != null && NorlarelSession.State != advSessionState_Enum.advSessionStateLoggedIn))
             {
                 RecreateApi();
             }
@@ -1308,12 +1310,14 @@ namespace Norlarel.Client
                     if (status.Icon != null)
                     {
                         // The icon can only be saved to a file, so it goes through a temporary
-                        // PNG. The image is read before the file is deleted.
+                        // PNG. The image is copied before the file is deleted, so it doesn't
+                        // depend on the closed stream.
                         string tempFile = Path.GetTempFileName();
                         status.Icon.SaveToFile(tempFile, advIconFormat_Enum.advIconFormatPng);
                         using (FileStream stream = new FileStream(tempFile, FileMode.Open))
+                        using (Image image = Image.FromStream(stream))
                         {
-                            statusImage = Image.FromStream(stream);
+                            statusImage = new Bitmap(image);
                             stream.Close();
                         }
                         File.Delete(tempFile);
