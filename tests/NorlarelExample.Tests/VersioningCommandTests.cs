@@ -261,25 +261,12 @@ namespace NorlarelExample.Tests
             Add("b.prt", false);
             string parent = Path.Combine(_work, "new.asm");
             File.WriteAllLines(parent, new[] { Co("a.prt") });
-            SelectDocumentsEventHandler selectA = (command, selector) => selector.SelectNode(selector.AllNodes.Single(n => n.Content.FileName == Co("a.prt")));
-
-            Assert.Equal(SelectedCommandResult.Success, Execute(Command.Replace, Api(parent), pick: "b.prt", prepare: c => c.OnSelectDocumentsForReplace += selectA));
-
-            Assert.Equal(new[] { Co("b.prt") }, File.ReadAllLines(parent));
-        }
-
-        [Fact]
-        public void ReplaceCleansUpItsOwnCommand()
-        {
-            Add("a.prt", false);
-            Add("b.prt", false);
-            string parent = Path.Combine(_work, "new.asm");
-            File.WriteAllLines(parent, new[] { Co("a.prt") });
             var api = new RecordingApi(_owner, parent);
             SelectDocumentsEventHandler selectA = (command, selector) => selector.SelectNode(selector.AllNodes.Single(n => n.Content.FileName == Co("a.prt")));
 
             Assert.Equal(SelectedCommandResult.Success, Execute(Command.Replace, api, pick: "b.prt", prepare: c => c.OnSelectDocumentsForReplace += selectA));
 
+            Assert.Equal(new[] { Co("b.prt") }, File.ReadAllLines(parent));
             Assert.Equal(new[] { "Prepare Replace", "Completed Replace", "Cleanup Replace" }, api.Events);
         }
 
