@@ -110,14 +110,7 @@ namespace norlarelAPI
         {
             get
             {
-                return _store.Data.Systems.Select(s =>
-                {
-                    if (!_systems.ContainsKey(s.Name))
-                    {
-                        _systems[s.Name] = new advSystem(_store, s.Name);
-                    }
-                    return _systems[s.Name];
-                }).ToList();
+                return _store.Data.Systems.Select(s => advConfiguration.Cached(_systems, s.Name, () => new advSystem(_store, s.Name))).ToList();
             }
         }
 
@@ -327,11 +320,7 @@ namespace norlarelAPI
             {
                 return null;
             }
-            if (!_objects.ContainsKey(versionId))
-            {
-                _objects[versionId] = new advObject(this, versionId, false);
-            }
-            return _objects[versionId];
+            return advConfiguration.Cached(_objects, versionId, () => new advObject(this, versionId, false));
         }
 
         internal advObject Person(int personId)
@@ -340,11 +329,7 @@ namespace norlarelAPI
             {
                 return null;
             }
-            if (!_objects.ContainsKey(-personId))
-            {
-                _objects[-personId] = new advObject(this, personId, true);
-            }
-            return _objects[-personId];
+            return advConfiguration.Cached(_objects, -personId, () => new advObject(this, personId, true));
         }
     }
 
@@ -414,8 +399,7 @@ namespace norlarelAPI
             get { return AsString; }
             set
             {
-                _user.Settings.RemoveAll(s => s.Name == _name);
-                _user.Settings.Add(new VaultValue { Name = _name, Value = Convert.ToString(value) });
+                advObject.SetValue(_user.Settings, _name, Convert.ToString(value));
                 _store.Save();
             }
         }

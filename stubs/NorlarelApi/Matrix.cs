@@ -57,12 +57,7 @@ namespace norlarelAPI
         internal void StoreFile(VaultVersion version, string source)
         {
             string stored = Store.StoredFile(version);
-            Directory.CreateDirectory(Path.GetDirectoryName(stored));
-            if (File.Exists(stored))
-            {
-                File.SetAttributes(stored, FileAttributes.Normal);
-            }
-            File.Copy(source, stored, true);
+            CopyOver(source, stored);
             File.SetAttributes(stored, FileAttributes.Normal);
             version.Size = new FileInfo(stored).Length;
             version.Modified = DateTime.Now;
@@ -72,17 +67,12 @@ namespace norlarelAPI
         /// Puts the version's stored file at path (when copy is set) and records the local copy:
         /// writable when checked out, read-only otherwise.
         /// </summary>
-        internal void PutLocal(VaultVersion version, string path, bool checkedOut, bool copy = true)
+        internal VaultLocalCopy PutLocal(VaultVersion version, string path, bool checkedOut, bool copy = true)
         {
             string stored = Store.StoredFile(version);
             if (copy && File.Exists(stored) && !SamePath(stored, path))
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-                if (File.Exists(path))
-                {
-                    File.SetAttributes(path, FileAttributes.Normal);
-                }
-                File.Copy(stored, path, true);
+                CopyOver(stored, path);
             }
             if (File.Exists(path))
             {
@@ -97,6 +87,18 @@ namespace norlarelAPI
             local.VersionId = version.Id;
             local.UserId = User.Id;
             local.CheckedOut = checkedOut;
+            return local;
+        }
+
+        /// <summary>Copies source over target, a read-only one too, making target's folder when missing.</summary>
+        private static void CopyOver(string source, string target)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(target)));
+            if (File.Exists(target))
+            {
+                File.SetAttributes(target, FileAttributes.Normal);
+            }
+            File.Copy(source, target, true);
         }
 
         /// <summary>After a check-in the local file holds the new version, still checked out or read-only.</summary>
@@ -199,10 +201,13 @@ namespace norlarelAPI
                 result = RegisterRow(r, path, out local);
                 registered = local != null;
             }
-            if (local == null && (command & CopyOut) != 0 && !string.IsNullOrEmpty(path) && Vault.Version(Int(r, VersionId)) != null)
+            if (local == null && (command & CopyOut) != 0 && !string.IsNullOrEmpty(path))
             {
-                _system.PutLocal(Vault.Version(Int(r, VersionId)), path, false);
-                local = _system.LocalCopy(path);
+                VaultVersion listed = Vault.Version(Int(r, VersionId));
+                if (listed != null)
+                {
+                    local = _system.PutLocal(listed, path, false);
+                }
             }
             if (local == null)
             {

@@ -287,7 +287,7 @@ namespace norlarelAPI
                 return null;
             }
             string path = Path.Combine(folder, Record.FileName);
-            VaultLocalCopy existing = _system.Vault.LocalCopies.FirstOrDefault(l => _system.SamePath(l.Path, path));
+            VaultLocalCopy existing = _system.LocalCopy(path);
             if (!checkOut && existing != null && existing.CheckedOut)
             {
                 LastError = "A checked-out file is in the way: " + path;
@@ -303,7 +303,7 @@ namespace norlarelAPI
                 foreach (VaultVersion child in Children())
                 {
                     string childPath = Path.Combine(folder, child.FileName);
-                    VaultLocalCopy local = _system.Vault.LocalCopies.FirstOrDefault(l => _system.SamePath(l.Path, childPath));
+                    VaultLocalCopy local = _system.LocalCopy(childPath);
                     if (local == null || !local.CheckedOut)
                     {
                         _system.PutLocal(child, childPath, false);
@@ -541,7 +541,7 @@ namespace norlarelAPI
             return Record.RelationTypes.FirstOrDefault(r => r.ParentTypeId == parentTypeId && r.ChildTypes.Contains(childTypeId));
         }
 
-        private static T Cached<T>(Dictionary<int, T> cache, int id, Func<T> create)
+        internal static T Cached<TKey, T>(Dictionary<TKey, T> cache, TKey id, Func<T> create)
         {
             if (!cache.ContainsKey(id))
             {

@@ -14,8 +14,9 @@ static class ExplorerStandIn
         string selected = null;
         if (argument.StartsWith("/select,", StringComparison.OrdinalIgnoreCase))
         {
-            selected = Path.GetFileName(argument.Substring(8).Trim('"'));
-            argument = Path.GetDirectoryName(Path.GetFullPath(argument.Substring(8).Trim('"')));
+            var file = Path.GetFullPath(argument.Substring(8).Trim('"'));
+            selected = Path.GetFileName(file);
+            argument = Path.GetDirectoryName(file);
         }
         var folder = Path.GetFullPath(argument.Length == 0 ? "." : argument);
         if (!Directory.Exists(folder))

@@ -7,9 +7,10 @@
 #include <dlfcn.h>
 #include <stdint.h>
 #include <stdlib.h>
+#include <string.h>
 #include <sys/stat.h>
 
-typedef uint16_t wchar16;
+#include "utf.h"
 
 typedef struct {
   void *hIcon;
@@ -68,25 +69,22 @@ static void *page_icon(int size)
 uintptr_t SHGetFileInfoW(const wchar16 *path, uint32_t attributes, SHFILEINFOW *info, uint32_t size, uint32_t flags)
 {
   const wchar16 *ext = NULL;
-  char utf8[1024];
-  size_t o = 0;
-  int folder;
+  char *utf8;
+  int folder, found;
   struct stat st;
   if (!path || !info) return 0;
   for (const wchar16 *p = path; *p; p++) {
     if (*p == '/' || *p == '\\') ext = NULL;
     else if (*p == '.') ext = p + 1;
-    /* UTF-8 for stat; characters past U+07FF take three bytes. */
-    if (o + 4 < sizeof utf8) {
-      if (*p < 0x80) utf8[o++] = *p;
-      else if (*p < 0x800) { utf8[o++] = 0xC0 | *p >> 6; utf8[o++] = 0x80 | (*p & 0x3F); }
-      else { utf8[o++] = 0xE0 | *p >> 12; utf8[o++] = 0x80 | ((*p >> 6) & 0x3F); utf8[o++] = 0x80 | (*p & 0x3F); }
-    }
   }
-  utf8[o] = 0;
   if (flags & SHGFI_USEFILEATTRIBUTES) folder = (attributes & FILE_ATTRIBUTE_DIRECTORY) != 0;
-  else if (stat(utf8, &st) == 0) folder = S_ISDIR(st.st_mode);
-  else return 0;
+  else {
+    utf8 = to_utf8(path);
+    found = stat(utf8, &st) == 0;
+    free(utf8);
+    if (!found) return 0;
+    folder = S_ISDIR(st.st_mode);
+  }
   *info = (SHFILEINFOW){ 0 };
   if (flags & SHGFI_TYPENAME) {
     const char *suffix = folder ? "File folder" : ext && *ext ? " File" : "File";
@@ -103,17 +101,10 @@ void *ExtractIconA(int instance, const char *file, int index)
 {
   int (*load)(const wchar16 *, void **) = gdiplus("GdipCreateBitmapFromFile");
   wchar16 wide[1024];
-  int n = 0;
   void *bitmap = NULL;
   if (!file || index != 0 || !load) return NULL;
-  /* UTF-16 for libgdiplus; characters beyond U+FFFF are not expected in paths here. */
-  for (const unsigned char *p = (const unsigned char *)file; *p && n < 1023; n++) {
-    uint32_t c = *p++;
-    if (c >= 0xE0) { c = (c & 15) << 12; c |= (*p++ & 0x3F) << 6; c |= *p++ & 0x3F; }
-    else if (c >= 0xC0) { c = (c & 31) << 6; c |= *p++ & 0x3F; }
-    wide[n] = c;
-  }
-  wide[n] = 0;
+  /* UTF-16 for libgdiplus. */
+  to_utf16(file, strlen(file), wide, 1024);
   return load(wide, &bitmap) == 0 ? to_icon(bitmap) : NULL;
 }
 
