@@ -10,8 +10,6 @@ namespace Norlarel.Client
     {
         CopyOutFile = 0x1,
         CheckOutFile = 0x2,
-        GetProperties = 0x4,
-        CopyOut = CopyOutFile,
-        GetSpecificVersion = CopyOutFile
+        GetProperties = 0x4
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Net;
 using System.Windows.Forms;
-using Norlarel.Client.Calvevex_Interop;
 
 namespace Norlarel.Client
 {

@@ -28,14 +28,6 @@ public static class IconTools
         if (info.hIcon == IntPtr.Zero)
             throw new FileNotFoundException("The shell has no icon for " + extension);
 
-        try
-        {
-            // Clone, so the icon no longer depends on the shell's handle destroyed below.
-            return (Icon)Icon.FromHandle(info.hIcon).Clone();
-        }
-        finally
-        {
-            AssociatedFileInfo.DestroyIcon(info.hIcon);
-        }
+        return AssociatedFileInfo.IconFromHandle(info.hIcon);
     }
 }

@@ -31,12 +31,10 @@ namespace Norlarel.Integrations
 
         private static bool IsSet(IDocumentProperties properties, string propertyName)
         {
-            if (properties == null || !properties.CategoryExists(CategoryName))
+            var property = properties == null ? null : properties.Get(CategoryName, propertyName);
+            if (property == null)
                 return false;
-            var category = properties[CategoryName];
-            if (!category.PropertyExists(propertyName))
-                return false;
-            var value = (category[propertyName].ValueAsString ?? string.Empty).Trim();
+            var value = (property.ValueAsString ?? string.Empty).Trim();
             bool flag;
             if (bool.TryParse(value, out flag))
                 return flag;

@@ -68,7 +68,7 @@ namespace Norlarel.Integrations.Common
         private static extern IntPtr ExtractIcon(int hInst, string lpszExeFileName, int nIconIndex);
 
         [DllImport("user32.dll", SetLastError = true)]
-        internal static extern bool DestroyIcon(IntPtr hIcon);
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         #endregion
 
@@ -123,10 +123,23 @@ namespace Norlarel.Integrations.Common
             // 1 is the error value for a file that holds no icons.
             if (hIcon == IntPtr.Zero || hIcon == (IntPtr)1) return null;
 
-            // Clone, so the icon no longer depends on the handle destroyed here.
-            var icon = (Icon)Icon.FromHandle(hIcon).Clone();
-            DestroyIcon(hIcon);
-            return icon;
+            return IconFromHandle(hIcon);
+        }
+
+        /// <summary>
+        /// A copy of the icon behind the native handle, which is destroyed: the copy no longer
+        /// depends on it, and the caller owns the copy.
+        /// </summary>
+        internal static Icon IconFromHandle(IntPtr hIcon)
+        {
+            try
+            {
+                return (Icon)Icon.FromHandle(hIcon).Clone();
+            }
+            finally
+            {
+                DestroyIcon(hIcon);
+            }
         }
 
         private static object _fileTypeNameCacheSyncRoot = new object();

@@ -1,4 +1,0 @@
-// INorlarelClient.cs imports this namespace; no server-API type lives in it.
-namespace Norlarel.Client.Calvevex_Interop
-{
-}
