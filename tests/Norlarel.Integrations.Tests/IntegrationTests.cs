@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Norlarel.Client;
-using Norlarel.Common.Resources;
 using Norlarel.Compilations;
 using Norlarel.Integrations;
 using Norlarel.Integrations.Clients;
@@ -14,20 +13,16 @@ using Norlarel.Integrations.Common;
 using Norlarel.Integrations.Compilations;
 using norlarelAPI;
 using NorlarelExample;
+using NorlarelExample.Tests;
 using Xunit;
 
 namespace Norlarel.Integrations.Tests
 {
     /// <summary>WelvaNex over the example host and the vault stand-in, in a fresh vault folder per test.</summary>
-    public class IntegrationTests : IDisposable
+    public class IntegrationTests : VaultTestBase
     {
-        private readonly string _vault = Path.Combine(Path.GetTempPath(), "norlarel-integrations-" + Guid.NewGuid().ToString("N"));
-        private readonly string _checkout;
         private readonly string _work;
-        private readonly VaultData _data = new VaultData();
-        private readonly Form _owner = new Form();
         private readonly int _alice;
-        private TestClient _client;
 
         /// <summary>Makes the protected status query reachable, as an add-in's subclass may.</summary>
         private class TestClient : WelvaNex
@@ -51,13 +46,8 @@ namespace Norlarel.Integrations.Tests
 
         public IntegrationTests()
         {
-            _checkout = Path.Combine(_vault, "checkout");
             _work = Path.Combine(_vault, "work");
-            Directory.CreateDirectory(_checkout);
             Directory.CreateDirectory(_work);
-            IntPtr handle = _owner.Handle;
-            Environment.SetEnvironmentVariable(VaultData.FolderVariable, _vault);
-            NorlarelFileResourceManager.Initialize(AppDomain.CurrentDomain.BaseDirectory, "Norlarel.Integrations");
             _alice = _data.NewId();
             _data.Systems.Add(new VaultSystem { Name = "Vault", AutoLoginUserId = _alice });
             _data.Users.Add(new VaultUser { Id = _alice, Name = "Alice A", LoginName = "alice", Password = "secret", CheckOutFolder = _checkout });
@@ -65,37 +55,25 @@ namespace Norlarel.Integrations.Tests
             _data.Configuration.ObjectTypes.Add(new VaultObjectType { Id = 1, Name = "Part", Extensions = "prt" });
         }
 
-        public void Dispose()
+        private int AddDocument(string fileName, params string[] lines)
         {
-            _client?.Dispose();
-            _owner.Dispose();
-        }
-
-        private int AddDocument(string fileName, string content)
-        {
-            var version = new VaultVersion { Id = _data.NewId(), Number = 1, FileName = fileName, StatusId = 7 };
             var obj = new VaultObject { ObjectId = _data.NewId(), TypeId = 1, Name = Path.GetFileNameWithoutExtension(fileName), UniqueName = "U-" + fileName };
-            obj.Versions.Add(version);
             _data.Objects.Add(obj);
-            string stored = Path.Combine(_vault, "files", version.Id.ToString(), fileName);
-            Directory.CreateDirectory(Path.GetDirectoryName(stored));
-            File.WriteAllText(stored, content);
-            return version.Id;
+            return AddVersion(obj, fileName, 7, lines).Id;
         }
 
         private TestClient Client(params string[] documents)
         {
-            _data.Save(_vault);
-            _client = new TestClient();
-            _client.Initialize(new ExampleApplicationApi(_owner, documents));
-            Assert.True(_client.IsAuthenticated);
-            return _client;
+            var client = new TestClient();
+            Start(new ExampleApplicationApi(_owner, documents), client);
+            Assert.True(client.IsAuthenticated);
+            return client;
         }
 
         [Fact]
         public void StatusFromTheVaultMakesNewFilesRegistrableAndCopiesCheckoutable()
         {
-            int id = AddDocument("gear.prt", "");
+            int id = AddDocument("gear.prt");
             string gear = Path.Combine(_checkout, "gear.prt");
             File.WriteAllText(gear, "");
             File.SetAttributes(gear, FileAttributes.ReadOnly);
@@ -200,7 +178,7 @@ namespace Norlarel.Integrations.Tests
             var timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
             {
-                var entry = Application.OpenForms.OfType<FileOpenDialog>().SelectMany(f => Descendants(f)).OfType<RecentFileControl>().FirstOrDefault();
+                var entry = Application.OpenForms.OfType<FileOpenDialog>().SelectMany(f => All(f)).OfType<RecentFileControl>().FirstOrDefault();
                 if (entry != null)
                 {
                     timer.Stop();
@@ -246,7 +224,7 @@ namespace Norlarel.Integrations.Tests
             using (var form = new SelectionWizardForm(null, "Check in", "OK", false, save, rebuild, RetainSetting.Disabled, () => new IDocumentId[] { node.Content }, saveFile, null, null, consistencyCheck, checkout, rebuildFile, () => select(), null))
             using (var timer = new Timer { Interval = 200, Enabled = true })
             {
-                timer.Tick += (sender, e) => (Descendants(form).OfType<Button>().FirstOrDefault(b => b.Name == "buttonOk" && b.Enabled) ?? Descendants(form).OfType<Button>().First(b => b.Name == "buttonCancel")).PerformClick();
+                timer.Tick += (sender, e) => (All(form).OfType<Button>().FirstOrDefault(b => b.Name == "buttonOk" && b.Enabled) ?? All(form).OfType<Button>().First(b => b.Name == "buttonCancel")).PerformClick();
                 return form.ShowDialog(_owner);
             }
         }
@@ -348,11 +326,6 @@ namespace Norlarel.Integrations.Tests
         {
             var documents = new HashSet<IDocumentInformation> { new DocumentInformation("/w/Gear.prt"), new DocumentInformation("/w/gear.prt") };
             Assert.Single(documents);
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
     }
 }

@@ -7,9 +7,6 @@ using Norlarel.Common.Resources;
 using Norlarel.Integrations.Common;
 using Xunit;
 
-// The tests create windows, and the resource texts are one per process.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Norlarel.Integrations.Tests
 {
     /// <summary>The library's resources, resource texts and shell calls, found as a host finds them.</summary>

@@ -10,7 +10,7 @@ using Norlarel.Integrations.Common;
 using norlarelAPI;
 using Xunit;
 
-// The tests share the vault setting and the resource texts of the process.
+// The tests share the vault setting, the resource texts and the windows of the process.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace NorlarelExample.Tests
@@ -66,11 +66,11 @@ namespace NorlarelExample.Tests
             return version;
         }
 
-        /// <summary>Saves the vault data and starts a client as the add-in makes it, on the host.</summary>
-        protected WelvaNex Start(ApplicationApi api)
+        /// <summary>Saves the vault data and starts the client (else one as the add-in makes it) on the host.</summary>
+        protected WelvaNex Start(ApplicationApi api, WelvaNex client = null)
         {
             _data.Save(_vault);
-            _client = new WelvaNex(1);
+            _client = client ?? new WelvaNex(1);
             _client.Initialize(api);
             return _client;
         }
